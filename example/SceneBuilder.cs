@@ -171,10 +171,10 @@ public static class SceneBuilder
 		GameObject walkerPrefab = Make("DynamicEnemy");
 		DynamicEnemy walkerScript = walkerPrefab.AddComponent<DynamicEnemy>();
 		walkerScript.pObjectType = PlaceableObject.PlacebleObjectType.Enemy;
-		walkerScript.timeBetweenMov = 0.4f;
+		walkerScript.timeBetweenMov = 0.2f;
 		walkerScript.forwardMovingTime = 0.15f;
 		walkerScript.sideMovingTime = 0.15f;
-		ScaleTween(walkerPrefab, Vector3.one, new Vector3(1.1f, 0.9f, 1), 0.15f);
+		ScaleTween(walkerPrefab, new Vector3(1.1f, 0.9f, 1), Vector3.one, 0.15f);
 		Renderer(walkerPrefab, "dynamic-enemy");
 		Host.MakePrefab(walkerPrefab);
 
@@ -192,7 +192,7 @@ public static class SceneBuilder
 		stairsController.finishPointStep = Make("FinishPoint", stairs.transform, 0, 1).transform;
 		stairsController.cubeStep = cubePrefab.transform;
 		stairsController.stairStepPrefab = step;
-		stairsController.stairStepsCount = 19;
+		stairsController.stairStepsCount = 17;
 		stairsController.upperMaxDist = 1;
 		stairsController.stairSpeed = 1;
 		stairsController.scoreStepStair = marker;
@@ -211,15 +211,15 @@ public static class SceneBuilder
 
 		GameObject patterns = Make("Patterns", stairs.transform);
 		Folder(patterns.transform, "EasyCoins", CogPatternFolder.PatternDifficulty.easy,
-			Pattern(1f, Step(none, none, coin, none), Step(none, none, coin, none), Step(none, none, coin, enemy), Step(none, none, none, coin)),
-			Pattern(1f, Step(none, none, none, coin), Step(none, none, coin, none), Step(none, none, cone, coin), Step(none, none, coin, none)));
+			Pattern(1f, Step(none, none, coin, none), Step(none, none, coin, enemy)),
+			Pattern(1f, Step(none, none, coin, none), Step(none, none, cone, coin)));
 		Folder(patterns.transform, "EasyWalls", CogPatternFolder.PatternDifficulty.easy,
-			Pattern(1f, Step(none, none, coin, none), Step(none, none, enemy, coin), Step(none, none, coin, none), Step(none, none, none, cone)));
+			Pattern(1f, Step(none, walker, coin, none), Step(none, none, coin, enemy), Step(none, none, coin, none)));
 		Folder(patterns.transform, "Medium", CogPatternFolder.PatternDifficulty.medium,
-			Pattern(1.3f, Step(none, walker, coin, none), Step(none, none, none, enemy), Step(none, none, coin, none), Step(none, none, none, coin)),
-			Pattern(1.3f, Step(none, none, enemy, coin), Step(walker, none, none, none), Step(none, none, none, cone), Step(none, none, coin, none)));
+			Pattern(1.3f, Step(none, walker, coin, none), Step(none, walker, none, none), Step(none, none, coin, cone), Step(none, none, coin, none)),
+			Pattern(1.3f, Step(walker, none, enemy, coin), Step(none, none, none, coin), Step(none, none, cone, none), Step(none, none, none, coin)));
 		Folder(patterns.transform, "Hard", CogPatternFolder.PatternDifficulty.hard,
-			Pattern(1.6f, Step(walker, none, coin, enemy), Step(none, walker, none, coin), Step(none, none, cone, none), Step(none, none, coin, enemy)));
+			Pattern(1.6f, Step(walker, walker, coin, enemy), Step(none, none, none, coin), Step(none, none, cone, none), Step(none, none, coin, enemy)));
 
 		// ---------- characters ----------
 		GameObject characters = Make("Characters");
@@ -276,12 +276,12 @@ public static class SceneBuilder
 		GameObject character = Make("Character" + index);
 		CharController controller = character.AddComponent<CharController>();
 		controller.pObjectType = PlaceableObject.PlacebleObjectType.Player;
-		controller.forwardMovingTime = 0.1f;
+		controller.forwardMovingTime = 0.15f;
 		controller.sideMovingTime = 0.1f;
 		controller.moveClip = Clip("step", 0.2f);
 		character.AddComponent<FakeCharController>().numOfFakeMovements = 3;
 		character.AddComponent<CharHealth>();
-		ScaleTween(character, Vector3.one, new Vector3(1.1f, 0.9f, 1), 0.1f);
+		ScaleTween(character, new Vector3(1.1f, 0.9f, 1), Vector3.one, 0.1f);
 		Renderer(character, "hero-" + index);
 		character.AddComponent<IsometricSpriteOrder>();
 		GameObject ghost = Make("Ghost", character.transform);

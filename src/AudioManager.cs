@@ -36,6 +36,12 @@ public class AudioManager : MonoBehaviour
 	void Start()
 	{
 		DontDestroyOnLoad(this.gameObject);
+
+		// A sound switched off in an earlier run stays off.
+		if(GameDataSingleton.GetInstance.IsAudioEnabled == 0)
+		{
+			StopMusic(true);
+		}
 	}
 	
 	public AudioSource Play (AudioClip clip, Transform emitter, bool loop = false)
