@@ -35,7 +35,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			try
 			{
-				Run(line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries));
+				Run(line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries), line);
 			}
 			catch (Exception e)
 			{
@@ -60,8 +60,10 @@ public static class Program
 		Frames(1);
 	}
 
-	static void Run(string[] words)
+	static void Run(string[] words, string line)
 	{
+		// A name may hold spaces ("Character 3"): show and click take the rest of the line.
+		string rest = line.Substring(words[0].Length).Trim();
 		float centre = Screen.width / 2f;
 		switch (words[0])
 		{
@@ -88,8 +90,8 @@ public static class Program
 				Frames(1);
 				break;
 			case "click":
-				GameObject button = Find(words[1], true);
-				if (button == null) throw new ArgumentException(words[1] + " is not shown");
+				GameObject button = Find(rest, true);
+				if (button == null) throw new ArgumentException(rest + " is not shown");
 				button.SendMessage("OnClick");
 				Frames(1);
 				break;
@@ -113,7 +115,7 @@ public static class Program
 				if (!AlleTro.Dialog.AnswerOpen(words[1] == "yes")) Console.WriteLine("dialog: none is open");
 				break;
 			case "show":
-				if (words.Length > 1) ShowObject(words[1]);
+				if (words.Length > 1) ShowObject(rest);
 				else Show();
 				break;
 			default:

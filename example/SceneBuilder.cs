@@ -192,7 +192,7 @@ public static class SceneBuilder
 		stairsController.finishPointStep = Make("FinishPoint", stairs.transform, 0, 1).transform;
 		stairsController.cubeStep = cubePrefab.transform;
 		stairsController.stairStepPrefab = step;
-		stairsController.stairStepsCount = 17;
+		stairsController.stairStepsCount = 20;
 		stairsController.upperMaxDist = 1;
 		stairsController.stairSpeed = 1;
 		stairsController.scoreStepStair = marker;

@@ -31,17 +31,17 @@ public class AudioManager : MonoBehaviour
 		sourceMusic.volume = sourceMusicVolume;
 
 		(GameDataSingleton.GetInstance as GameDataSingleton).audioManager = this;
-	}
-
-	void Start()
-	{
-		DontDestroyOnLoad(this.gameObject);
 
 		// A sound switched off in an earlier run stays off.
 		if(GameDataSingleton.GetInstance.IsAudioEnabled == 0)
 		{
 			StopMusic(true);
 		}
+	}
+
+	void Start()
+	{
+		DontDestroyOnLoad(this.gameObject);
 	}
 	
 	public AudioSource Play (AudioClip clip, Transform emitter, bool loop = false)
