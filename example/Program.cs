@@ -212,7 +212,7 @@ public static class Program
 		UILabel label = go.GetComponent<UILabel>();
 		if (label != null) s.Append(" label \"").Append(label.text).Append("\" ").Append(label.enabled ? "enabled" : "disabled");
 		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
-		if (renderer != null) s.Append(" renderer ").Append(renderer.enabled ? "enabled" : "disabled").Append(" sprite ").Append(renderer.sprite != null ? renderer.sprite.name : "none").Append(" colour ").Append(Col(renderer.color));
+		if (renderer != null) s.Append(" renderer ").Append(renderer.enabled ? "enabled" : "disabled").Append(" sprite ").Append(renderer.sprite != null ? renderer.sprite.name : "none").Append(" colour ").Append(Col(renderer.color)).Append(" order ").Append(renderer.sortingOrder);
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null) s.Append(" sprite ").Append(sprite.enabled ? "enabled" : "disabled").Append(" colour ").Append(Col(sprite.color));
 		UIButton button = go.GetComponent<UIButton>();
