@@ -72,3 +72,188 @@ public class ScreenJobTests
 		Assert.Contains("label BoxTotalCoinsLabel: 30", later);
 	}
 }
+
+public class ShopJobTests
+{
+	[Fact]
+	public void Shop_TheCarouselFocusesACharacterAndTheButtonsFollow()
+	{
+		string output = GameRun.Play(GameRun.NewPrefs("TotalCoins", "120"),
+			"click ShopButton;wait 0.5;show;show SelectedMark;show Sprite 0;drag -160;wait 0.5;show;show Character 1;show Character 0;show Sprite 1;show CoinPurchaseButton;drag -160;wait 0.5;show CoinPurchaseButton;show CoinPriceLabel");
+
+		Assert.Contains("views: shop", output);
+		Assert.Contains("label CharacterName: Hero 0", output);
+		Assert.Contains("SelectedMark: shown", output);
+		Assert.Matches(@"Sprite 0: shown position \(0, -?0\.\d+, 0\) .* sprite disabled", output);
+		Assert.Contains("label CharacterName: Hero 1", output.Split("> drag -160")[1]);
+		Assert.Contains("label MoneyPriceLabel: ---", output);
+		Assert.Contains("Character 1: shown position (0, 0, 0) scale (1.5, 1.5, 1.5)", output);
+		Assert.Contains("Character 0: shown position (-2, 0, 0) scale (1, 1, 1)", output);
+		Assert.Matches(@"Sprite 1: shown .* rotation \(0, 0, [1-9][\d.]+\) sprite enabled colour \(0, 0, 0, 1\)", output);
+		Assert.Contains("CoinPurchaseButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
+		Assert.Contains("CoinPurchaseButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("label \"150\"", output);
+	}
+
+	[Fact]
+	public void BuyWithCoins_TakesThePriceOnlyWhenAffordable()
+	{
+		string prefs = GameRun.NewPrefs("TotalCoins", "180", "HaveCharacter01", "1", "HaveCharacter03", "1", "HaveCharacter04", "1", "HaveCharacter05", "1",
+			"HaveCharacter06", "1", "HaveCharacter07", "1", "HaveCharacter08", "1", "HaveCharacter09", "1", "HaveCharacter10", "1", "HaveCharacter11", "1");
+		string output = GameRun.Play(prefs, "click ShopButton;drag -320;wait 0.5;show UnlockAllButton;click CoinPurchaseButton;show ShopCoinsLabel;show Sprite 2;show SelectButton;show UnlockAllButton;click CoinPurchaseButton");
+		string shortOfCoins = GameRun.Play(GameRun.NewPrefs("TotalCoins", "120"), "click ShopButton;drag -320;wait 0.5;click CoinPurchaseButton;show ShopCoinsLabel;show Sprite 2");
+
+		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
+		Assert.Contains("audio: unlock", output);
+		Assert.Contains("label \"30\"", output);
+		Assert.Contains("sprite disabled", GameRun.After(output, "show Sprite 2"));
+		Assert.Contains("SelectButton: shown", output);
+		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("error: CoinPurchaseButton is not shown", output);
+		string saved = File.ReadAllText(prefs);
+		Assert.Contains("TotalCoins\t30", saved);
+		Assert.Contains("HaveCharacter02\t1", saved);
+		Assert.Contains("Char02InGamePurchased\t1", saved);
+		Assert.DoesNotContain("audio: unlock", shortOfCoins);
+		Assert.Contains("label \"120\"", shortOfCoins);
+		Assert.Contains("sprite enabled", GameRun.After(shortOfCoins, "show Sprite 2"));
+	}
+
+	[Fact]
+	public void Select_TheFocusedOwnedCharacterPlaysAndItsThemeShows()
+	{
+		string prefs = GameRun.NewPrefs("HaveCharacter01", "1");
+		string output = GameRun.Play(prefs, "click ShopButton;drag -160;wait 0.5;click SelectButton;show SelectedMark;key escape;show Character1(Clone);show Character0(Clone);tap;wait 0.5;show Character1(Clone)");
+
+		Assert.Contains("audio: birds (loop) after 0.5 s", output);
+		Assert.Contains("SelectedMark: shown", output);
+		Assert.Contains("Character1(Clone): shown", output);
+		Assert.Contains("Character0(Clone): hidden", output);
+		Assert.Contains("SelectedCharacter\t1", File.ReadAllText(prefs));
+	}
+
+	[Fact]
+	public void Store_RequestsGoOutAndTheStoresAnswersChangeTheShop()
+	{
+		string prefs = GameRun.NewPrefs();
+		string output = GameRun.Play(prefs, "click ShopButton;drag -160;wait 0.5;click MoneyPurchaseButton;click UnlockAllButton;click RemoveAdsButton;show Sprite 1;"
+			+ "send Shop UnlockCharacter 1;show Sprite 1;show SelectButton;send Shop RemoveAds;show RemoveAdsButton;send Shop RefundRemoveAds;show RemoveAdsButton;"
+			+ "send Shop UnlockAllCharacters;show UnlockAllButton;show Sprite 5;send Shop RefundCharacter 1;show Sprite 1;send Shop RefundUnlockAllCharacters;show UnlockAllButton;send Shop RemoveAds");
+
+		Assert.Contains("store: buyProduct com.alvaro.stairheroes.character01", output);
+		Assert.Contains("store: buyProduct com.alvaro.stairheroes.unlockall", output);
+		Assert.Contains("store: buyProduct com.alvaro.stairheroes.noads", output);
+		Assert.Contains("sprite enabled", output.Split("> send Shop UnlockCharacter 1")[0]);
+		Assert.Contains("sprite disabled", output.Split("> send Shop UnlockCharacter 1")[1].Split("> send Shop RemoveAds")[0]);
+		Assert.Contains("SelectButton: shown", output);
+		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
+		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("Sprite 5: shown position (8, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) sprite disabled", output);
+		Assert.Contains("sprite enabled", GameRun.After(output, "send Shop RefundCharacter 1"));
+		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
+		string saved = File.ReadAllText(prefs);
+		Assert.Contains("AreAdsRemoved\t1", saved);
+		Assert.Contains("AllCharsUnlocked\t0", saved);
+		Assert.Contains("HaveCharacter05\t0", saved);
+	}
+
+	[Fact]
+	public void Back_EscapeOrTheBackButtonReturnsToTheViewBefore()
+	{
+		string output = GameRun.Play("click ShopButton;show;key escape;show;click ShopButton;click BackButton;show");
+
+		Assert.Contains("views: shop", output);
+		Assert.Contains("views: mainmenu dropdown crosspromo", GameRun.After(output, "key escape"));
+		Assert.Contains("views: mainmenu dropdown crosspromo", GameRun.After(output, "click BackButton"));
+	}
+}
+
+public class MenuJobTests
+{
+	[Fact]
+	public void Options_TheMenuOpensTheSoundSwitchHoldsAndTheServicesAreAsked()
+	{
+		string prefs = GameRun.NewPrefs();
+		string output = GameRun.Play(prefs, "show SoundButton;click OptionsButton;wait 0.5;show SoundButton;click SoundButton;show Audio;show SoundOff;click RestoreButton;click RateButton;"
+			+ "click LeaderboardButton;dialog no;click LeaderboardButton;dialog yes;click OptionsButton;wait 0.5;show SoundButton");
+		string next = GameRun.Play(prefs, "show Audio;show SoundOn;click OptionsButton;wait 0.5;click SoundButton;show Audio;show SoundOn");
+
+		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (0, 0, 0)", output);
+		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (1, 1, 1)", output);
+		Assert.Contains("audio music stopped volume 1 listener 0", output);
+		Assert.Contains("SoundOff: shown", output);
+		Assert.DoesNotContain("store: restorePurchases", output);
+		Assert.Contains("rate: asks for a rating", output);
+		Assert.Contains("dialog: Leaderboard:", output);
+		Assert.Contains("dialog: answered yes\nsignin: initGameCenterManager", output);
+		Assert.DoesNotContain("signin:", output.Split("dialog: answered no")[0]);
+		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (0, 0, 0)", GameRun.After(output, "click OptionsButton"));
+		Assert.Contains("audio: music (loop) (muted)", next);
+		Assert.Contains("listener 0", next.Split("> click")[0]);
+		Assert.Contains("SoundOn: hidden", next);
+		Assert.Contains("audio music playing volume 1 listener 1", next);
+		Assert.Contains("SoundOn: shown", next);
+	}
+
+	[Fact]
+	public void ShareAndCrossPromotion_SendTheMessageAndOpenTheWebAddress()
+	{
+		string output = GameRun.Play("click ShareButton;click CrossPromoButton");
+
+		Assert.Contains("android: CheckIsPackageInstalled com.example.othergame -> not installed", output);
+		Assert.Matches(@"share: subject= text=(Come and run down the endless stairs with me!|How far down can you go\? Try the endless stairs!)", output);
+		Assert.Contains("url: https://play.example.com/store/apps/details?id=com.example.othergame", output);
+	}
+
+	[Fact]
+	public void SavedData_ASecondRunStartsWithWhatTheFirstSaved()
+	{
+		string prefs = GameRun.NewPrefs("TotalCoins", "300");
+		GameRun.Play(prefs, "click ShopButton;drag -160;wait 0.5;click CoinPurchaseButton;click SelectButton;send Shop RemoveAds;key escape;click OptionsButton;wait 0.5;click SoundButton;click OptionsButton;wait 0.5;tap;tap;tap;tap;wait 11");
+		string output = GameRun.Play(prefs, "show;show Character1(Clone);show SoundOff;click ShopButton;wait 0.5;show RemoveAdsButton;show Sprite 1");
+
+		Assert.Contains("label MenuCoinsLabel: 200", output);
+		Assert.Contains("Character1(Clone): shown", output);
+		Assert.Contains("audio: birds (loop) (muted)", output);
+		Assert.Contains("SoundOff: shown", output);
+		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("sprite disabled", GameRun.After(output, "show Sprite 1"));
+		Assert.Contains("BestScore\t3", File.ReadAllText(prefs));
+	}
+
+	[Fact]
+	public void ScreenEffects_TweensRotationShineSortingMusicFadesAndSounds()
+	{
+		string output = GameRun.Play("click ShareButton;wait 0.05;show ShareButton;wait 0.3;show ShareButton;show OptionsButton;wait 1;show OptionsButton;show Shine;wait 2.5;show Shine;"
+			+ "show Character0(Clone);click ShopButton;drag -400;show Carousel;send Carousel Reset;show Carousel;key escape;"
+			+ "send Audio StopMusic false;wait 0.25;show Audio;wait 0.5;show Audio;send Audio PlayMusic false;wait 1.5;show Audio;tap;tap;show Audio: step;wait 0.3;show Audio: step");
+
+		Assert.Contains("ShareButton: shown position (0, 0, 0) scale (1.13, 1.13, 1)", output);
+		Assert.Contains("ShareButton: shown position (0, 0, 0) scale (1, 1, 1)", output);
+		Assert.Contains("OptionsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 11)", output);
+		Assert.Contains("OptionsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 41)", output);
+		Assert.Contains("Shine: shown position (-3, 4, 0)", output);
+		Assert.Contains("Shine: shown position (2.", output);
+		Assert.Matches(@"Character0\(Clone\): shown position \(-0.75, -3.\d+, 0\) .* order 3\d\b", output);
+		Assert.Contains("Carousel: shown position (-5, 0, 0)", output);
+		Assert.Contains("Carousel: shown position (0, 0, 0)", output);
+		Assert.Contains("audio music playing volume 0.5 listener 1", output);
+		Assert.Contains("audio music stopped volume 0 listener 0", output);
+		Assert.Contains("audio: music (loop)", GameRun.After(output, "send Audio PlayMusic"));
+		Assert.Contains("audio music playing volume 0.5 listener 1", GameRun.After(output, "send Audio PlayMusic"));
+		Assert.Contains("Audio: step: shown", output);
+		Assert.Contains("error: no object Audio: step", output);
+	}
+
+	[Fact]
+	public void CameraStrip_MovesBothCamerasUpAndBack()
+	{
+		string output = GameRun.Play("send GameplayCamera ChangeCameraRect 0,0,720,128;show GameplayCamera;show UICamera;send GameplayCamera ChangeCameraRect 0,0,0,0;show GameplayCamera;show UICamera");
+
+		Assert.Contains("GameplayCamera: shown position (0, 0, -10) scale (1, 1, 1) rotation (0, 0, 0) rect (0, 0.1, 1, 1)", output);
+		Assert.Contains("UICamera: shown position (0, 0, -10) scale (1, 1, 1) rotation (0, 0, 0) rect (0, 0.1, 1, 1)", output);
+		Assert.Contains("rect (0, 0, 1, 1)", GameRun.After(output, "send GameplayCamera ChangeCameraRect 0,0,0,0"));
+		Assert.DoesNotContain("rect (0, 0.1", GameRun.After(output, "send GameplayCamera ChangeCameraRect 0,0,0,0"));
+	}
+}
