@@ -255,5 +255,94 @@ public class RuleTests
 		flow.SendMessage("OnLoseLevelCallBack", new Notification(NotificationTypes.onloselevel));
 		Assert.Equal(CogPatternFolder.PatternDifficulty.easy, flow.currentPatternFolder.difficulty);
 	}
-}
 
+	[Fact]
+	public void AFreeGiftComesAtIndexZeroOrOnceItsWaitingTimeHasPassed()
+	{
+		FreeGiftManager gifts = Make<FreeGiftManager>();
+		gifts.timeBetweenNextGift = new[] { 0, 120, 600 };
+		long now = DateTime.Now.Ticks;
+
+		Data.FreeGiftIndex = 0;
+		Data.LastFreeGiftTime = now.ToString();
+		Assert.True(gifts.CanGiveAFreeGift());
+
+		Data.FreeGiftIndex = 1;
+		Data.LastFreeGiftTime = (now - TimeSpan.FromSeconds(100).Ticks).ToString();
+		Assert.False(gifts.CanGiveAFreeGift());
+		Data.LastFreeGiftTime = (now - TimeSpan.FromSeconds(130).Ticks).ToString();
+		Assert.True(gifts.CanGiveAFreeGift());
+		Assert.True(long.Parse(Data.LastFreeGiftTime) >= now);
+
+		// An index past the table waits as long as its last entry.
+		Data.FreeGiftIndex = 7;
+		Data.LastFreeGiftTime = (now - TimeSpan.FromSeconds(500).Ticks).ToString();
+		Assert.False(gifts.CanGiveAFreeGift());
+		Assert.Equal(2, Data.FreeGiftIndex);
+		Data.LastFreeGiftTime = "";
+		Assert.True(gifts.CanGiveAFreeGift());
+	}
+
+	static SurpriseBoxView Box()
+	{
+		SurpriseBoxView box = Make<SurpriseBoxView>();
+		box.amountOfFreeCoins = new[] { 25, 50, 100 };
+		box.probFreeCoins = new[] { 0, 60, 90 };
+		box.freeCharIndex = 4;
+		box.amountOfCoinsLabel = Make<UILabel>();
+		box.totalCoins = Make<UILabel>();
+		box.characterSprite = Make<UISprite>();
+		box.coinSprite = Make<UISprite>();
+		box.charName = Make<UILabel>();
+		box.grantCoinsInitAClip = AudioClip.Create("granted", 4410, 1, 44100, false);
+		box.grantCoinsLoopAClip = AudioClip.Create("counting", 4410, 1, 44100, false);
+		Set(box, "OnCharacterSelected", new Notification(NotificationTypes.oncharacterselected));
+		return box;
+	}
+
+	// The seed whose first roll of 0..99 is the given one.
+	static int SeedRolling(int roll)
+	{
+		for (int seed = 0; ; seed++)
+		{
+			UnityEngine.Random.InitState(seed);
+			if (UnityEngine.Random.Range(0, 100) == roll) return seed;
+		}
+	}
+
+	[Fact]
+	public void TheFirstBoxGivesTheFreeCharacterLaterOnesACoinAmountRolledFromTheTable()
+	{
+		SurpriseBoxView box = Box();
+		Data.FreeGiftIndex = 0;
+		Data.HaveCharacter04 = 0;
+		Data.SelectedCharacter = 0;
+		List<NotificationTypes> heard = Heard(NotificationTypes.oncharacterselected);
+
+		Assert.True((bool)Call(box, "GrantCharacter"));
+		int coins = Data.TotalCoins;
+		box.AddCoins();
+		Assert.Equal(1, Data.HaveCharacter04);
+		Assert.Equal(1, Data.Char04InGamePurchased);
+		Assert.Equal(4, Data.SelectedCharacter);
+		Assert.Equal(coins, Data.TotalCoins);
+		Assert.Single(heard);
+
+		Assert.False((bool)Call(box, "GrantCharacter"));
+		Dictionary<int, string> amounts = new Dictionary<int, string>();
+		foreach (int roll in new[] { 0, 1, 59, 60, 61, 89, 90, 91, 99 })
+		{
+			UnityEngine.Random.InitState(SeedRolling(roll));
+			Call(box, "CalculateAmountOfFreeCoins");
+			amounts[roll] = box.amountOfCoinsLabel.text;
+		}
+		Assert.Equal(new[] { "100", "25", "25", "100", "50", "50", "100", "100", "100" }, new List<string>(amounts.Values).ToArray());
+
+		UnityEngine.Random.InitState(SeedRolling(70));
+		Call(box, "CalculateAmountOfFreeCoins");
+		box.AddCoins();
+		Assert.Equal(coins + 50, Data.TotalCoins);
+		Assert.Equal(2, Data.FreeGiftIndex);
+		Assert.Equal(4, Data.SelectedCharacter);
+	}
+}
