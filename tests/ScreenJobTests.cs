@@ -164,7 +164,7 @@ public class ShopJobTests
 		string output = GameRun.Play("click ShopButton;show;key escape;show;click ShopButton;click BackButton;show");
 
 		Assert.Contains("views: shop", output);
-		Assert.Contains("views: mainmenu dropdown crosspromo", GameRun.After(output, "key escape"));
+		Assert.Contains("views: mainmenu dropdown crosspromo", GameRun.After(output, "key escape").Split("> click ShopButton")[0]);
 		Assert.Contains("views: mainmenu dropdown crosspromo", GameRun.After(output, "click BackButton"));
 	}
 }
