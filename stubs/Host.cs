@@ -51,7 +51,7 @@ namespace StandIn
 		public static void SetTouch(TouchPhase phase, Vector2 position)
 		{
 			Input.touches.Clear();
-			Input.touches.Add(new Touch { fingerId = 0, phase = phase, position = position });
+			Input.touches.Add(new Touch { phase = phase, position = position });
 			Input.mouse = position;
 			Input.mouseDown = phase == TouchPhase.Began;
 		}

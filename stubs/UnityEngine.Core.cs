@@ -70,8 +70,6 @@ namespace UnityEngine
 		bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -137,23 +135,22 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		// The object's and its active children's components, the object first.
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> found = new List<T>();
-			Collect(transform, includeInactive, found);
+			Collect(transform, found);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(Transform t, bool includeInactive, List<T> found)
+		static void Collect<T>(Transform t, List<T> found)
 		{
-			if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+			if (!t.gameObject.activeInHierarchy) return;
 			foreach (Component c in t.gameObject.components)
 			{
 				if (c is T) found.Add((T)(object)c);
 			}
-			foreach (Transform child in t.children.ToArray()) Collect(child, includeInactive, found);
+			foreach (Transform child in t.children.ToArray()) Collect(child, found);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -204,12 +201,8 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -291,8 +284,6 @@ namespace UnityEngine
 		}
 
 		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

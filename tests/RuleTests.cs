@@ -252,7 +252,7 @@ public class RuleTests
 		}, tiers);
 		Assert.Equal(new[] { 0f, 1f, 1f, 1f, 1f, 1f, 1f, 2f, 2f, 2f, 2f, 3f, 3f, 3f, 3f, 3f }, speeds);
 
-		flow.SendMessage("OnLoseLevelCallBack", new Notification(NotificationTypes.onloselevel));
+		Call(flow, "OnLoseLevelCallBack", new Notification(NotificationTypes.onloselevel));
 		Assert.Equal(CogPatternFolder.PatternDifficulty.easy, flow.currentPatternFolder.difficulty);
 	}
 
