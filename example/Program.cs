@@ -14,7 +14,6 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		Console.Out.Flush();
 		int seed = 1;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{

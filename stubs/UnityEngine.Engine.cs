@@ -218,7 +218,7 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
-				if (c.owner == (Object)owner || ReferenceEquals(c.owner, owner))
+				if (ReferenceEquals(c.owner, owner))
 				{
 					c.done = true;
 					coroutines.Remove(c);
@@ -345,9 +345,6 @@ namespace UnityEngine
 					f.SetValue(copy, Map(f.GetValue(source), map, 0));
 				}
 			}
-			// Instantiate keeps the original's local values; the children of the root stay where
-			// they were relative to it.
-			copy.name = copy.gameObject.name;
 		}
 
 		static object Map(object value, Dictionary<Object, Object> map, int depth)
