@@ -7,7 +7,7 @@ public class PlayJobTests
 {
 	// A tap to start, then a tap every 0.3 s: coins come up from the bottom, then a static enemy
 	// blocks the lane (seed 1).
-	static readonly string Descending = "tap;" + string.Concat(Enumerable.Repeat("wait 0.3;tap;", 22));
+	internal static readonly string Descending = "tap;" + string.Concat(Enumerable.Repeat("wait 0.3;tap;", 22));
 
 	static float Y(string output, string name)
 	{

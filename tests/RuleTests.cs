@@ -143,11 +143,7 @@ public class RuleTests
 		Assert.Same(lanes[0, 0], player.currentPP);
 	}
 
-	static DynamicEnemy Walker(PathPoint pp)
-	{
-		DynamicEnemy walker = Occupant<DynamicEnemy>(pp, PlaceableObject.PlacebleObjectType.Enemy);
-		return walker;
-	}
+	static DynamicEnemy Walker(PathPoint pp) { return Occupant<DynamicEnemy>(pp, PlaceableObject.PlacebleObjectType.Enemy); }
 
 	[Fact]
 	public void AWalkerGoesDownItsLaneRoundStaticEnemiesAndRoundWalkersStuckAtACone()
@@ -159,7 +155,7 @@ public class RuleTests
 		Assert.True((bool)Call(walker, "CheckIfCanMove", lanes[0, 1]));
 		Assert.Same(lanes[1, 1], Get(walker, "nextPp"));
 
-		StaticEnemy rock = Occupant<StaticEnemy>(lanes[1, 1], PlaceableObject.PlacebleObjectType.Enemy);
+		Occupant<StaticEnemy>(lanes[1, 1], PlaceableObject.PlacebleObjectType.Enemy);
 		Assert.True((bool)Call(walker, "CheckIfCanMove", lanes[0, 1]));
 		Assert.Same(lanes[0, 0], Get(walker, "nextPp"));
 
@@ -178,7 +174,6 @@ public class RuleTests
 		Assert.True((bool)Call(walker, "CheckIfCanMove", lanes[0, 1]));
 		Assert.Same(lanes[0, 0], Get(walker, "nextPp"));
 		Assert.Empty(heard);
-		Assert.NotNull(rock);
 	}
 
 	[Fact]

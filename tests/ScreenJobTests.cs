@@ -6,8 +6,6 @@ using Xunit;
 // Jobs 11-23 of ../shared/jobs.md, each run the way a player does: the example in its own process.
 public class ScreenJobTests
 {
-	static readonly string Descending = "tap;" + string.Concat(Enumerable.Repeat("wait 0.3;tap;", 22));
-
 	// Saved data where no free gift is due: the gift was given just now, the next waits 120 s.
 	public static string NoGiftDue(params string[] more)
 	{
@@ -18,7 +16,7 @@ public class ScreenJobTests
 	public void ScoreScreen_ScoresCoinCountUpAdShareAndQuit()
 	{
 		string output = GameRun.Play(NoGiftDue("TotalGamesPlayed", "2", "TotalCoins", "10", "BestScore", "30"),
-			Descending + "wait 7;show;click ShareScoreButton;key escape;dialog no;key escape;dialog yes;show");
+			PlayJobTests.Descending + "wait 7;show;click ShareScoreButton;key escape;dialog no;key escape;dialog yes;show");
 
 		Assert.Contains("audio: coins-granted\naudio: coins-counting (loop)", output);
 		Assert.Contains("ad: showHZInterstitialAd score-menu", output);
