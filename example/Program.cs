@@ -14,34 +14,43 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		string prefs = null;
 		int seed = 1;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
-			if (args[i] == "--prefs") Host.PrefsFile = args[i + 1];
+			if (args[i] == "--prefs") prefs = args[i + 1];
 			else if (args[i] == "--seed") seed = int.Parse(args[i + 1], Inv);
 		}
+		Start(prefs, seed);
+
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null) Command(line);
+		return 0;
+	}
+
+	public static void Start(string prefs, int seed)
+	{
+		Host.PrefsFile = prefs;
 		UnityEngine.Random.InitState(seed);
 		Host.SetScreen(720, 1280);
 		Host.FrameTime = 1f / 60f;
 		SceneBuilder.Build();
 		Host.LoadScene();
+	}
 
-		string line;
-		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+	public static void Command(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#")) return;
+		Console.WriteLine("> " + line);
+		try
 		{
-			line = line.Trim();
-			if (line.Length == 0 || line.StartsWith("#")) continue;
-			Console.WriteLine("> " + line);
-			try
-			{
-				Run(line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries), line);
-			}
-			catch (Exception e)
-			{
-				Console.WriteLine("error: " + e.Message);
-			}
+			Run(line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries), line);
 		}
-		return 0;
+		catch (Exception e)
+		{
+			Console.WriteLine("error: " + e.Message);
+		}
 	}
 
 	static void Frames(int count)
@@ -135,13 +144,16 @@ public static class Program
 		return shownOnly ? null : any;
 	}
 
-	// A message from the phone's side, as Unity's native messages: the argument is read as what
-	// the method takes.
+	// A message from the phone's side, as Unity's native messages, to a shown object: the phone's
+	// answers to AppEventHandler (never a store payment: the store pays nothing here) and a banner
+	// ad's ChangeCameraRect to GameplayCamera. The argument is read as what the method takes.
 	static void Send(string[] words)
 	{
-		GameObject target = Find(words[1], false);
-		if (target == null) throw new ArgumentException("no object " + words[1]);
-		string method = words[2];
+		string method = words.Length > 2 ? words[2] : "";
+		bool phone = words[1] == "AppEventHandler" ? method != "OnPurchaseCompleted" : words[1] == "GameplayCamera" && method == "ChangeCameraRect";
+		if (!phone) throw new ArgumentException("the phone sends no " + method + " to " + words[1]);
+		GameObject target = Find(words[1], true);
+		if (target == null) throw new ArgumentException(words[1] + " is not shown");
 		object value = null;
 		if (words.Length > 3)
 		{

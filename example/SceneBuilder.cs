@@ -119,6 +119,7 @@ public static class SceneBuilder
 		music.loop = true;
 
 		Make("FreeGift").AddComponent<FreeGiftManager>().timeBetweenNextGift = new[] { 0, 120, 600 };
+		Make("AppEventHandler").AddComponent<AppEventHandler>();
 
 		GameObject record = Make("Record");
 		RecordScoreController recordScore = record.AddComponent<RecordScoreController>();

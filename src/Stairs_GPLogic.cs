@@ -216,22 +216,27 @@ public class Stairs_GPLogic : GamePlayLogic
         if(!GameDataSingleton.GetInstance.Achievement00 && currentScore >= 50 && GameDataSingleton.GetInstance.GameCenterAuth)
         {
             AlleTro.Bridge.UnlockAchievement(AppEventHandler.Achievements[0]);
+            GameDataSingleton.GetInstance.Achievement00 = true;
         }
         if (!GameDataSingleton.GetInstance.Achievement01 && currentScore >= 100 && GameDataSingleton.GetInstance.GameCenterAuth)
         {
             AlleTro.Bridge.UnlockAchievement(AppEventHandler.Achievements[1]);
+            GameDataSingleton.GetInstance.Achievement01 = true;
         }
         if (!GameDataSingleton.GetInstance.Achievement02 && currentScore >= 300 && GameDataSingleton.GetInstance.GameCenterAuth)
         {
             AlleTro.Bridge.UnlockAchievement(AppEventHandler.Achievements[2]);
+            GameDataSingleton.GetInstance.Achievement02 = true;
         }
         if (!GameDataSingleton.GetInstance.Achievement03 && currentScore >= 500 && GameDataSingleton.GetInstance.GameCenterAuth)
         {
             AlleTro.Bridge.UnlockAchievement(AppEventHandler.Achievements[3]);
+            GameDataSingleton.GetInstance.Achievement03 = true;
         }
         if (!GameDataSingleton.GetInstance.Achievement04 && currentScore >= 800 && GameDataSingleton.GetInstance.GameCenterAuth)
         {
             AlleTro.Bridge.UnlockAchievement(AppEventHandler.Achievements[4]);
+            GameDataSingleton.GetInstance.Achievement04 = true;
         }
     }
 }

@@ -1,6 +1,6 @@
 // The host's side of the engine stand-in, kept apart from Unity's names: what the Unity player does
-// around the game's scripts (make a prefab, load the scene it built, step a frame, feed the input
-// of a frame, hand the Animator its clips' events, point PlayerPrefs at a file).
+// around the game's scripts (make a prefab, load the scene it built and close it, step a frame,
+// feed the input of a frame, hand the Animator its clips' events, point PlayerPrefs at a file).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,6 +16,8 @@ namespace StandIn
 		}
 
 		public static void LoadScene() { Engine.LoadScene(); }
+
+		public static void UnloadScene() { Engine.UnloadScene(); }
 
 		public static void Step() { Engine.Step(); }
 
@@ -34,7 +36,11 @@ namespace StandIn
 		public static string PrefsFile
 		{
 			get { return PlayerPrefs.path; }
-			set { PlayerPrefs.path = value; }
+			set
+			{
+				PlayerPrefs.path = value;
+				PlayerPrefs.values = null;
+			}
 		}
 
 		public static bool QuitRequested { get { return Application.quitRequested; } }

@@ -1,7 +1,9 @@
 // Stand-in for the phone bridge (store, ads, share, sign-in, leaderboard, achievements), its dialogs
 // and messages, the rating plug-in and the Android package check plug-in, written from the game's
-// calls. Each call prints one line of what was asked. The store is never loaded or connected and
-// pays for nothing, no ad video is available, nobody signs in, no other app is installed.
+// calls. Each call prints one line of what was asked. The store is loaded once asked to load and
+// connected while the phone is online; it answers one placeholder price and pays for nothing; no
+// ad video is available, nobody signs in, no other app is installed. The phone's answers reach the
+// game through the scene object "AppEventHandler".
 using System;
 
 namespace AlleTro
@@ -12,19 +14,22 @@ namespace AlleTro
 		{
 		}
 
+		static bool storeLoaded;
+
 		public static bool IsConnected
 		{
-			get { return false; }
+			get { return UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable; }
 		}
 
 		public static bool IsStoreLoaded
 		{
-			get { return false; }
+			get { return storeLoaded; }
 		}
 
 		public static void loadStore()
 		{
 			Console.Out.WriteLine("store: loadStore");
+			storeLoaded = true;
 		}
 
 		public static void buyProduct(string productId)
@@ -37,11 +42,11 @@ namespace AlleTro
 			Console.Out.WriteLine("store: restorePurchases");
 		}
 
-		// The store never loaded, so no price is known.
+		// One plain placeholder price for every product.
 		public static string getProductLocalizedPrice(string productId)
 		{
-			Console.Out.WriteLine("store: getProductLocalizedPrice " + productId + " -> ---");
-			return "---";
+			Console.Out.WriteLine("store: getProductLocalizedPrice " + productId + " -> 0.99");
+			return "0.99";
 		}
 
 		public static void showHZInterstitialAd(string tag)

@@ -91,7 +91,7 @@ namespace UnityEngine
 	// Kept in one file, whose path the host sets, so that a second run reads what the first saved.
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, string> values;
+		internal static Dictionary<string, string> values;
 		internal static string path;
 
 		static Dictionary<string, string> Values

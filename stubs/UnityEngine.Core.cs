@@ -172,11 +172,13 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Calls the method on every component that has it, as Unity's SendMessage does.
+		// Calls the method on every component that has it, as Unity's SendMessage does; nothing is
+		// called on an inactive object.
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public void SendMessage(string methodName, object value)
 		{
+			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 			{

@@ -456,6 +456,19 @@ namespace UnityEngine
 			component.gameObject.components.Remove(component);
 		}
 
+		// The scene closes as in Unity: every object is destroyed and nothing is left running.
+		internal static void UnloadScene()
+		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+			}
+			objects.Clear();
+			coroutines.Clear();
+			pendingDestroys.Clear();
+			loaded = false;
+		}
+
 		static void DestroyComponent(Component c)
 		{
 			Behaviour b = c as Behaviour;

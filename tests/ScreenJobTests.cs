@@ -32,13 +32,13 @@ public class ScreenJobTests
 	public void VideoBanner_ShowsEverySecondGameAndTheRewardCountsUp()
 	{
 		string prefs = NoGiftDue("GamesPlayedAfterVideo", "1", "TotalCoins", "10");
-		string output = GameRun.Play(prefs, "tap;wait 8;show VideoBanner;click VideoBanner;show VideoBanner;send VideoBanner GrantFreeCoins;wait 0.1;show TotalCoinsLabel;wait 3;show TotalCoinsLabel;tap;show");
+		string output = GameRun.Play(prefs, "tap;wait 8;show VideoBanner;click VideoBanner;show VideoBanner;send AppEventHandler OnIncentivizedAdCompleted;wait 0.1;show TotalCoinsLabel;wait 3;show TotalCoinsLabel;tap;show");
 
 		Assert.Contains("VideoBanner: shown", output);
 		Assert.Contains("ad: isAvailableHZIncentivizedAd free-coins -> false", output);
 		Assert.Contains("message: No videos available", output);
 		Assert.Contains("VideoBanner: hidden", GameRun.After(output, "click VideoBanner"));
-		Assert.DoesNotContain("label \"60\"", GameRun.After(output, "send VideoBanner").Split("> wait 3")[0]);
+		Assert.DoesNotContain("label \"60\"", GameRun.After(output, "send AppEventHandler").Split("> wait 3")[0]);
 		Assert.Contains("label \"60\"", GameRun.After(output, "wait 3"));
 		Assert.Contains("views: gameplay", GameRun.After(output, "tap"));
 		string saved = File.ReadAllText(prefs);
@@ -84,7 +84,7 @@ public class ShopJobTests
 		Assert.Contains("SelectedMark: shown", output);
 		Assert.Matches(@"Sprite 0: shown position \(0, -?0\.\d+, 0\) .* sprite disabled", output);
 		Assert.Contains("label CharacterName: Hero 1", output.Split("> drag -160")[1]);
-		Assert.Contains("label MoneyPriceLabel: ---", output);
+		Assert.Contains("label MoneyPriceLabel: 0.99", output);
 		Assert.Contains("Character 1: shown position (0, 0, 0) scale (1.5, 1.5, 1.5)", output);
 		Assert.Contains("Character 0: shown position (-2, 0, 0) scale (1, 1, 1)", output);
 		Assert.Matches(@"Sprite 1: shown .* rotation \(0, 0, [1-9][\d.]+\) sprite enabled colour \(0, 0, 0, 1\)", output);
@@ -131,27 +131,31 @@ public class ShopJobTests
 	}
 
 	[Fact]
-	public void Store_RequestsGoOutAndTheStoresAnswersChangeTheShop()
+	public void Store_RequestsGoOutPaymentsAreRefusedAndRefundsChangeTheShop()
 	{
-		string prefs = GameRun.NewPrefs();
-		string output = GameRun.Play(prefs, "click ShopButton;drag -160;wait 0.5;click MoneyPurchaseButton;click UnlockAllButton;click RemoveAdsButton;show Sprite 1;"
-			+ "send Shop UnlockCharacter 1;show Sprite 1;show SelectButton;send Shop RemoveAds;show RemoveAdsButton;send Shop RefundRemoveAds;show RemoveAdsButton;"
-			+ "send Shop UnlockAllCharacters;show UnlockAllButton;show Sprite 5;send Shop RefundCharacter 1;show Sprite 1;send Shop RefundUnlockAllCharacters;show UnlockAllButton;send Shop RemoveAds");
+		string prefs = GameRun.NewPrefs("HaveCharacter01", "1", "HaveCharacter02", "1");
+		string output = GameRun.Play(prefs, "click ShopButton;drag -480;wait 0.5;click MoneyPurchaseButton;click UnlockAllButton;click RemoveAdsButton;"
+			+ "send AppEventHandler OnPurchaseCompleted com.alvaro.stairheroes.character03;send Shop UnlockCharacter 3;show Sprite 3;key escape;"
+			+ "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.character02;click ShopButton;show Sprite 2;show Sprite 1");
+		string next = GameRun.Play(prefs, "click ShopButton;show Sprite 2");
+		string allOwned = GameRun.NewPrefs("AllCharsUnlocked", "1", "AreAdsRemoved", "1", "HaveCharacter01", "1", "HaveCharacter02", "1", "HaveCharacter03", "1",
+			"HaveCharacter04", "1", "HaveCharacter05", "1", "HaveCharacter06", "1", "HaveCharacter07", "1", "HaveCharacter08", "1", "HaveCharacter09", "1", "HaveCharacter10", "1", "HaveCharacter11", "1");
+		string refunds = GameRun.Play(allOwned, "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.unlockall;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;"
+			+ "click ShopButton;show UnlockAllButton;show RemoveAdsButton");
 
-		Assert.Contains("store: buyProduct com.alvaro.stairheroes.character01", output);
+		Assert.Contains("store: buyProduct com.alvaro.stairheroes.character03", output);
 		Assert.Contains("store: buyProduct com.alvaro.stairheroes.unlockall", output);
 		Assert.Contains("store: buyProduct com.alvaro.stairheroes.noads", output);
-		Assert.Contains("sprite enabled", output.Split("> send Shop UnlockCharacter 1")[0]);
-		Assert.Contains("sprite disabled", output.Split("> send Shop UnlockCharacter 1")[1].Split("> send Shop RemoveAds")[0]);
-		Assert.Contains("SelectButton: shown", output);
-		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
-		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
-		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
-		Assert.Contains("Sprite 5: shown position (8, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) sprite disabled", output);
-		Assert.Contains("sprite enabled", GameRun.After(output, "send Shop RefundCharacter 1"));
-		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
-		string saved = File.ReadAllText(prefs);
-		Assert.Contains("AreAdsRemoved\t1", saved);
+		Assert.Contains("error: the phone sends no OnPurchaseCompleted to AppEventHandler", output);
+		Assert.Contains("error: the phone sends no UnlockCharacter to Shop", output);
+		Assert.Matches(@"Sprite 3: shown .* sprite enabled colour \(0, 0, 0, 1\)", output);
+		Assert.Matches(@"Sprite 2: shown .* sprite enabled colour \(0, 0, 0, 1\)", GameRun.After(output, "show Sprite 2"));
+		Assert.Matches(@"Sprite 1: shown .* sprite disabled", output);
+		Assert.Contains("sprite enabled", next);
+		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", refunds);
+		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", refunds);
+		string saved = File.ReadAllText(allOwned);
+		Assert.Contains("AreAdsRemoved\t0", saved);
 		Assert.Contains("AllCharsUnlocked\t0", saved);
 		Assert.Contains("HaveCharacter05\t0", saved);
 	}
@@ -174,18 +178,20 @@ public class MenuJobTests
 	{
 		string prefs = GameRun.NewPrefs();
 		string output = GameRun.Play(prefs, "show SoundButton;click OptionsButton;wait 0.5;show SoundButton;click SoundButton;show Audio;show SoundOff;click RestoreButton;click RateButton;"
-			+ "click LeaderboardButton;dialog no;click LeaderboardButton;dialog yes;click OptionsButton;wait 0.5;show SoundButton");
+			+ "click LeaderboardButton;dialog no;click LeaderboardButton;dialog yes;send AppEventHandler OnSignedIn;click LeaderboardButton;click OptionsButton;wait 0.5;show SoundButton");
 		string next = GameRun.Play(prefs, "show Audio;show SoundOn;click OptionsButton;wait 0.5;click SoundButton;show Audio;show SoundOn");
 
 		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (0, 0, 0)", output);
 		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (1, 1, 1)", output);
 		Assert.Contains("audio music stopped volume 1 listener 0", output);
 		Assert.Contains("SoundOff: shown", output);
-		Assert.DoesNotContain("store: restorePurchases", output);
+		Assert.Contains("store: restorePurchases", output);
 		Assert.Contains("rate: asks for a rating", output);
 		Assert.Contains("dialog: Leaderboard:", output);
 		Assert.Contains("dialog: answered yes\nsignin: initGameCenterManager", output);
 		Assert.DoesNotContain("signin:", output.Split("dialog: answered no")[0]);
+		Assert.DoesNotContain("leaderboard: show", output.Split("> send AppEventHandler OnSignedIn")[0]);
+		Assert.Contains("> send AppEventHandler OnSignedIn\nleaderboard: show leaderboard_best_score\n> click LeaderboardButton\nleaderboard: show leaderboard_best_score", output);
 		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (0, 0, 0)", GameRun.After(output, "click OptionsButton"));
 		Assert.Contains("audio: music (loop) (muted)", next);
 		Assert.Contains("listener 0", next.Split("> click")[0]);
@@ -207,25 +213,24 @@ public class MenuJobTests
 	[Fact]
 	public void SavedData_ASecondRunStartsWithWhatTheFirstSaved()
 	{
-		string prefs = GameRun.NewPrefs("TotalCoins", "300");
-		GameRun.Play(prefs, "click ShopButton;drag -160;wait 0.5;click CoinPurchaseButton;click SelectButton;send Shop RemoveAds;key escape;click OptionsButton;wait 0.5;click SoundButton;click OptionsButton;wait 0.5;tap;tap;tap;tap;wait 11");
+		string prefs = GameRun.NewPrefs("TotalCoins", "300", "AreAdsRemoved", "1");
+		GameRun.Play(prefs, "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;click ShopButton;drag -160;wait 0.5;click CoinPurchaseButton;click SelectButton;key escape;click OptionsButton;wait 0.5;click SoundButton;click OptionsButton;wait 0.5;tap;tap;tap;tap;wait 11");
 		string output = GameRun.Play(prefs, "show;show Character1(Clone);show SoundOff;click ShopButton;wait 0.5;show RemoveAdsButton;show Sprite 1");
 
 		Assert.Contains("label MenuCoinsLabel: 200", output);
 		Assert.Contains("Character1(Clone): shown", output);
 		Assert.Contains("audio: birds (loop) (muted)", output);
 		Assert.Contains("SoundOff: shown", output);
-		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
+		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
 		Assert.Contains("sprite disabled", GameRun.After(output, "show Sprite 1"));
 		Assert.Contains("BestScore\t3", File.ReadAllText(prefs));
 	}
 
 	[Fact]
-	public void ScreenEffects_TweensRotationShineSortingMusicFadesAndSounds()
+	public void ScreenEffects_TweensRotationShineSortingAndSounds()
 	{
 		string output = GameRun.Play("click ShareButton;wait 0.05;show ShareButton;wait 0.3;show ShareButton;show OptionsButton;wait 1;show OptionsButton;show Shine;wait 2.5;show Shine;"
-			+ "show Character0(Clone);click ShopButton;drag -400;show Carousel;send Carousel Reset;show Carousel;key escape;"
-			+ "send Audio StopMusic false;wait 0.25;show Audio;wait 0.5;show Audio;send Audio PlayMusic false;wait 1.5;show Audio;tap;tap;show Audio: step;wait 0.3;show Audio: step");
+			+ "show Character0(Clone);tap;tap;show Audio: step;wait 0.3;show Audio: step");
 
 		Assert.Contains("ShareButton: shown position (0, 0, 0) scale (1.13, 1.13, 1)", output);
 		Assert.Contains("ShareButton: shown position (0, 0, 0) scale (1, 1, 1)", output);
@@ -234,12 +239,6 @@ public class MenuJobTests
 		Assert.Contains("Shine: shown position (-3, 4, 0)", output);
 		Assert.Contains("Shine: shown position (2.", output);
 		Assert.Matches(@"Character0\(Clone\): shown position \(-0.75, -3.\d+, 0\) .* order 3\d\b", output);
-		Assert.Contains("Carousel: shown position (-5, 0, 0)", output);
-		Assert.Contains("Carousel: shown position (0, 0, 0)", output);
-		Assert.Contains("audio music playing volume 0.5 listener 1", output);
-		Assert.Contains("audio music stopped volume 0 listener 0", output);
-		Assert.Contains("audio: music (loop)", GameRun.After(output, "send Audio PlayMusic"));
-		Assert.Contains("audio music playing volume 0.5 listener 1", GameRun.After(output, "send Audio PlayMusic"));
 		Assert.Contains("Audio: step: shown", output);
 		Assert.Contains("error: no object Audio: step", output);
 	}
