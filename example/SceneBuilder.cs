@@ -123,7 +123,9 @@ public static class SceneBuilder
 
 		GameObject record = Make("Record");
 		RecordScoreController recordScore = record.AddComponent<RecordScoreController>();
-		recordScore.minScoreToRecord = 3;
+		// At the start the steps on screen are numbered 0 to 15 (the hero stands on the sixth of 21);
+		// the marker (best + 1) and the two empty steps on each side must fall on recycled steps.
+		recordScore.minScoreToRecord = 18;
 		recordScore.recordScoreSound = Clip("record", 1.5f);
 		recordScore.recordScorePSystem = new[] { Particles("RecordSparks", record.transform), Particles("RecordStars", record.transform) };
 		TweenPosition recordBanner = Tween<TweenPosition>(Make("RecordBanner", record.transform, 0, 10), 0.5f);

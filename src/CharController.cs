@@ -23,6 +23,7 @@ public class CharController : PlaceableObject {
 		NotificationCenter.defaultCenter.addListener (OnInputDoneCallBack,NotificationTypes.oninputdone);
 		NotificationCenter.defaultCenter.addListener (OnStartLevelCallBack,NotificationTypes.onstartlevel);
 		NotificationCenter.defaultCenter.addListener (OnLoseLevelCallBack,NotificationTypes.onloselevel);
+		NotificationCenter.defaultCenter.addListener (OnPlayerDieCallBack,NotificationTypes.onplayerdie);
 
 		OnCoinPicked = new Notification (NotificationTypes.oncoinpicked);
 		OnStairStepReached = new Notification (NotificationTypes.onincreasescore);
@@ -154,6 +155,11 @@ public class CharController : PlaceableObject {
 		isGameplay = true;
 	}
 
+	// A dead hero neither scores nor runs a queued move.
+	void OnPlayerDieCallBack(Notification note){
+		isGameplay = false;
+	}
+
 	void OnLoseLevelCallBack(Notification note){
 		isGameplay = false;
 		fakecharControll.enabled = true;
@@ -252,5 +258,6 @@ public class CharController : PlaceableObject {
 		NotificationCenter.defaultCenter.removeListener (OnInputDoneCallBack,NotificationTypes.oninputdone);
 		NotificationCenter.defaultCenter.removeListener (OnStartLevelCallBack,NotificationTypes.onstartlevel);
 		NotificationCenter.defaultCenter.removeListener (OnLoseLevelCallBack,NotificationTypes.onloselevel);
+		NotificationCenter.defaultCenter.removeListener (OnPlayerDieCallBack,NotificationTypes.onplayerdie);
 	}
 }

@@ -102,23 +102,33 @@ public class PlayJobTests
 	public void FallingOut_AboveTheTopOrBelowTheBottomTheCharacterDies()
 	{
 		string carried = GameRun.Play("tap;wait 5;show Character0(Clone);wait 1");
-		string ran = GameRun.Play("tap;" + string.Concat(Enumerable.Repeat("tap;", 40)));
+		string prefs = GameRun.NewPrefs();
+		string ran = GameRun.Play(prefs, "tap;" + string.Concat(Enumerable.Repeat("tap;show ScoreLabel;", 40)));
+		string afterDeath = ran.Substring(ran.IndexOf("audio: lose"));
 
 		Assert.True(Y(carried, "Character0(Clone)") > 8);
 		Assert.Contains("audio: lose", GameRun.After(carried, "wait 1"));
-		Assert.Contains("audio: lose", ran);
+		Assert.DoesNotContain("audio: step", afterDeath);
+		Assert.DoesNotContain("audio: coin", afterDeath);
+		Assert.Contains("label \"" + Regex.Match(System.IO.File.ReadAllText(prefs), @"LastScore\t(\d+)").Groups[1].Value + "\"", afterDeath);
 	}
 
 	[Fact]
 	public void BestScore_TheMarkerStandsOnTheRecordStepAndANewBestPlaysTheEffect()
 	{
-		string marker = GameRun.Play(GameRun.NewPrefs("BestScore", "20"), "tap;" + string.Concat(Enumerable.Repeat("wait 0.5;tap;", 12)) + "show StepMarker(Clone)");
-		string record = GameRun.Play(GameRun.NewPrefs("BestScore", "3"), "tap;tap;tap;tap;show RecordBanner;tap;wait 1;show RecordBanner");
+		// minScoreToRecord is 18; best 18 puts the marker on step 19, the steps 17 to 21 empty.
+		string steps = "tap;" + string.Concat(Enumerable.Repeat("wait 0.3;tap;", 19)) + "wait 0.2;show ScoreLabel;show StepMarker(Clone);show Character0(Clone);wait 0.5;show RecordBanner";
+		string record = GameRun.Play(GameRun.NewPrefs("BestScore", "18"), steps);
+		string low = GameRun.Play(GameRun.NewPrefs("BestScore", "5"), steps);
 
-		Assert.True(Y(marker, "StepMarker(Clone)") < -5);
-		Assert.DoesNotContain("audio: record", GameRun.After(record, "show RecordBanner"));
-		Assert.Contains("audio: record", GameRun.After(record, "wait 1"));
+		Assert.Contains("label \"19\"", record);
+		Assert.InRange(Y(record, "Character0(Clone)") - Y(record, "StepMarker(Clone)"), 0, 0.2f);
+		Assert.DoesNotContain("audio: shake", record);
+		Assert.Single(Regex.Matches(record, "audio: record"));
+		Assert.Contains("audio: record", GameRun.After(record, "tap"));
 		Assert.Contains("RecordBanner: shown position (0, 5, 0)", record);
+		Assert.Contains("StepMarker(Clone): shown position (0, 0, 0)", low);
+		Assert.DoesNotContain("audio: record", low);
 	}
 
 	[Fact]
