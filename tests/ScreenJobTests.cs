@@ -13,10 +13,11 @@ public class ScreenJobTests
 	}
 
 	[Fact]
-	public void ScoreScreen_ScoresCoinCountUpAdShareAndQuit()
+	public void ScoreScreen_ScoresCoinCountUpAdShareLeaderboardScoreAndQuit()
 	{
-		string output = GameRun.Play(NoGiftDue("TotalGamesPlayed", "2", "TotalCoins", "10", "BestScore", "30"),
-			PlayJobTests.Descending + "wait 7;show;click ShareScoreButton;key escape;dialog no;key escape;dialog yes;show");
+		string prefs = NoGiftDue("TotalGamesPlayed", "2", "TotalCoins", "10", "BestScore", "30");
+		string output = GameRun.Play(prefs, PlayJobTests.Descending + "wait 7;show;click ShareScoreButton;"
+			+ "send AppEventHandler OnScoreLoaded 40;send AppEventHandler OnScoreLoaded 5;show BestScoreLabel;key escape;dialog no;key escape;dialog yes;show");
 
 		Assert.Contains("audio: coins-granted\naudio: coins-counting (loop)", output);
 		Assert.Contains("ad: showHZInterstitialAd score-menu", output);
@@ -24,6 +25,8 @@ public class ScreenJobTests
 		Assert.Contains("label LastScoreLabel: 18", output);
 		Assert.Contains("label TotalCoinsLabel: 13", output);
 		Assert.Contains("share: subject= text=New record: 18 steps! Can you beat it?", output);
+		Assert.Contains("BestScoreLabel: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) label \"40\"", output);
+		Assert.Contains("BestScore\t40", File.ReadAllText(prefs));
 		Assert.Contains("dialog: answered no", output);
 		Assert.EndsWith("dialog: answered yes\nquit: Application.Quit\n", output);
 	}
