@@ -461,7 +461,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+				if (go.transform.parent == null) DestroyNow(go);
 			}
 			objects.Clear();
 			coroutines.Clear();

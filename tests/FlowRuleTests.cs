@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // Rules of the game's flow that need the whole scene: the example in its own process.
@@ -13,8 +14,7 @@ public class FlowRuleTests
 		string shop = GameRun.Play(ScreenJobTests.NoGiftDue("TotalCoins", "100", "TotalGamesPlayed", "1"), Game);
 		string firstGame = GameRun.Play(ScreenJobTests.NoGiftDue("TotalCoins", "100"), Game);
 		string shortOfCoins = GameRun.Play(ScreenJobTests.NoGiftDue("TotalCoins", "99", "TotalGamesPlayed", "1"), Game);
-		string allOwned = GameRun.Play(ScreenJobTests.NoGiftDue("TotalCoins", "500", "TotalGamesPlayed", "1", "HaveCharacter01", "1", "HaveCharacter02", "1", "HaveCharacter03", "1",
-			"HaveCharacter04", "1", "HaveCharacter05", "1", "HaveCharacter06", "1", "HaveCharacter07", "1", "HaveCharacter08", "1", "HaveCharacter09", "1", "HaveCharacter10", "1", "HaveCharacter11", "1"), Game);
+		string allOwned = GameRun.Play(ScreenJobTests.NoGiftDue(ScreenJobTests.AllOwned.Concat(new[] { "TotalCoins", "500", "TotalGamesPlayed", "1" }).ToArray()), Game);
 
 		Assert.Contains("views: surprisebox_viewbanner", gift);
 		Assert.Contains("views: shop_viewbanner", shop);

@@ -12,6 +12,9 @@ public class ScreenJobTests
 		return GameRun.NewPrefs(new[] { "FreeGiftIndex", "1", "LastFreeGiftTime", DateTime.Now.Ticks.ToString() }.Concat(more).ToArray());
 	}
 
+	// Saved-data pairs in which every character is owned.
+	public static readonly string[] AllOwned = Enumerable.Range(1, 11).SelectMany(i => new[] { "HaveCharacter" + i.ToString("00"), "1" }).ToArray();
+
 	[Fact]
 	public void ScoreScreen_ScoresCoinCountUpAdShareLeaderboardScoreAndQuit()
 	{
@@ -141,8 +144,7 @@ public class ShopJobTests
 			+ "send AppEventHandler OnPurchaseCompleted com.alvaro.stairheroes.character03;send Shop UnlockCharacter 3;show Sprite 3;key escape;"
 			+ "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.character02;click ShopButton;show Sprite 2;show Sprite 1");
 		string next = GameRun.Play(prefs, "click ShopButton;show Sprite 2");
-		string allOwned = GameRun.NewPrefs("AllCharsUnlocked", "1", "AreAdsRemoved", "1", "HaveCharacter01", "1", "HaveCharacter02", "1", "HaveCharacter03", "1",
-			"HaveCharacter04", "1", "HaveCharacter05", "1", "HaveCharacter06", "1", "HaveCharacter07", "1", "HaveCharacter08", "1", "HaveCharacter09", "1", "HaveCharacter10", "1", "HaveCharacter11", "1");
+		string allOwned = GameRun.NewPrefs(ScreenJobTests.AllOwned.Concat(new[] { "AllCharsUnlocked", "1", "AreAdsRemoved", "1" }).ToArray());
 		string refunds = GameRun.Play(allOwned, "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.unlockall;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;"
 			+ "click ShopButton;show UnlockAllButton;show RemoveAdsButton");
 
