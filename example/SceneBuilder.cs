@@ -222,7 +222,7 @@ public static class SceneBuilder
 			Pattern(1.3f, Step(none, walker, coin, none), Step(none, walker, none, none), Step(none, none, coin, cone), Step(none, none, coin, none)),
 			Pattern(1.3f, Step(walker, none, enemy, coin), Step(none, none, none, coin), Step(none, none, cone, none), Step(none, none, none, coin)));
 		Folder(patterns.transform, "Hard", CogPatternFolder.PatternDifficulty.hard,
-			Pattern(1.6f, Step(walker, walker, coin, enemy), Step(none, none, none, coin), Step(none, none, cone, none), Step(none, none, coin, enemy)));
+			Pattern(1.6f, Step(walker, walker, coin, enemy), Step(none, none, none, coin), Step(none, none, none, cone), Step(none, none, coin, enemy)));
 
 		// ---------- characters ----------
 		GameObject characters = Make("Characters");

@@ -89,6 +89,36 @@ public class LoadedSceneTests : IDisposable
 		Assert.Contains("Achievement00\t1", File.ReadAllText(prefs));
 	}
 
+	static bool Blocked(PathPoint pp)
+	{
+		return pp.currentObject != null && pp.currentObject.GetComponent<DynamicEnemy>() == null;
+	}
+
+	[Fact]
+	public void Stairs_ThePatternsLeaveAWayDownThroughEveryDifficulty()
+	{
+		Program.Start(GameRun.NewPrefs(), 1);
+		Program.Command("wait 0.1");
+		CognitiveFlow flow = GameObject.Find("Stairs").GetComponent<CognitiveFlow>();
+		StairStep bottom = flow.GetComponent<StairsController>().stairStepsList[20];
+		StairStep top = flow.GetComponent<StairsController>().stairStepsList[2];
+
+		// The lane each recycled step blocks, in the order the flow fills them, easy to hard.
+		string lanes = "";
+		for (int i = 0; i < 300; i++)
+		{
+			flow.SetObjectsToStair(bottom, top);
+			lanes += Blocked(bottom.leftPP) ? (Blocked(bottom.rightPP) ? "X" : "L") : Blocked(bottom.rightPP) ? "R" : "-";
+			bottom.RemoveObjectsReference();
+			top.RemoveObjectsReference();
+		}
+
+		Assert.Equal(CogPatternFolder.PatternDifficulty.hard, flow.currentPatternFolder.difficulty);
+		Assert.DoesNotContain("LR", lanes);
+		Assert.DoesNotContain("RL", lanes);
+		Assert.DoesNotContain("X", lanes);
+	}
+
 	[Fact]
 	public void ScreenEffects_TheMusicFadesOutAndBackIn()
 	{
