@@ -543,7 +543,6 @@ public static class SceneBuilder
 		ShopView shopView = View<ShopView>(shop, ViewManager.ViewNames.shop);
 		shopView.currentCoinsLabel = Label("ShopCoinsLabel", shop.transform);
 		shopView.charactersPrice = new[] { 0, 100, 150, 200, 250, 300, 400, 500, 600, 800, 1000, 1500 };
-		shopView.charactersMoneyPrice = Label("MoneyPriceLabel", shop.transform);
 		shopView.purchaseColorButton_Disabled = Color.grey;
 		shopView.disabledButtons = Color.grey;
 		shopView.unlockCharacterAudio = Clip("unlock", 1);
@@ -552,6 +551,7 @@ public static class SceneBuilder
 		shopView.coinPurchaseLabel = Label("CoinPriceLabel", shopView.coinPurchaseButton.transform);
 		shopView.moneyPurchaseButton = Button("MoneyPurchaseButton", shop.transform, shopView.TryPurchaseCharacterWithMoney);
 		shopView.moneyPurchaseButton.gameObject.AddComponent<UIPlayTween>();
+		shopView.charactersMoneyPrice = Label("MoneyPriceLabel", shopView.moneyPurchaseButton.transform);
 		shopView.selectCharButton = Button("SelectButton", shop.transform, shopView.SelectCharacter);
 		shopView.selectedCharButton = Sprite("SelectedMark", shop.transform);
 		shopView.unlockAllButton = Button("UnlockAllButton", shop.transform, shopView.TryToUnlockAllCharacters);

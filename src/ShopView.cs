@@ -807,7 +807,7 @@ public class ShopView : View
 
     /// <summary>
     /// Clears every ownership flag 1..11, including characters bought separately with coins or
-    /// money. Sprites and character buttons are not refreshed here, only the unlock-all button.
+    /// money, and refreshes the sprites, the character buttons and the unlock-all button.
     /// </summary>
     public void RefundUnlockAllCharacters()
     {
@@ -825,6 +825,8 @@ public class ShopView : View
         GameDataSingleton.GetInstance.HaveCharacter10 = 0;
         GameDataSingleton.GetInstance.HaveCharacter11 = 0;
 
+        UpdateBlackSprites();
+        CheckIfCharEnabled();
         IsUnlockAllPurchased();
 
         GameDataSingleton.GetInstance.SaveData();

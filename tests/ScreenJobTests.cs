@@ -90,7 +90,8 @@ public class ShopJobTests
 		Assert.Contains("SelectedMark: shown", output);
 		Assert.Matches(@"Sprite 0: shown position \(0, -?0\.\d+, 0\) .* sprite disabled", output);
 		Assert.Contains("label CharacterName: Hero 1", output.Split("> drag -160")[1]);
-		Assert.Contains("label MoneyPriceLabel: 0.99", output);
+		Assert.DoesNotContain("MoneyPriceLabel", output.Split("> drag -160")[0]);
+		Assert.Contains("label MoneyPriceLabel: 0.99", output.Split("> drag -160")[1]);
 		Assert.Contains("Character 1: shown position (0, 0, 0) scale (1.5, 1.5, 1.5)", output);
 		Assert.Contains("Character 0: shown position (-2, 0, 0) scale (1, 1, 1)", output);
 		Assert.Matches(@"Sprite 1: shown .* rotation \(0, 0, [1-9][\d.]+\) sprite enabled colour \(0, 0, 0, 1\)", output);
@@ -145,8 +146,8 @@ public class ShopJobTests
 			+ "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.character02;click ShopButton;show Sprite 2;show Sprite 1");
 		string next = GameRun.Play(prefs, "click ShopButton;show Sprite 2");
 		string allOwned = GameRun.NewPrefs(ScreenJobTests.AllOwned.Concat(new[] { "AllCharsUnlocked", "1", "AreAdsRemoved", "1" }).ToArray());
-		string refunds = GameRun.Play(allOwned, "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.unlockall;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;"
-			+ "click ShopButton;show UnlockAllButton;show RemoveAdsButton");
+		string refunds = GameRun.Play(allOwned, "click ShopButton;drag -480;wait 0.5;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.unlockall;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;"
+			+ "show UnlockAllButton;show RemoveAdsButton;show Sprite 3;show Sprite 4;show SelectButton;show MoneyPurchaseButton");
 
 		Assert.Contains("store: buyProduct com.alvaro.stairheroes.character03", output);
 		Assert.Contains("store: buyProduct com.alvaro.stairheroes.unlockall", output);
@@ -159,6 +160,11 @@ public class ShopJobTests
 		Assert.Contains("sprite enabled", next);
 		Assert.Contains("UnlockAllButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", refunds);
 		Assert.Contains("RemoveAdsButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", refunds);
+		// The shop shown on hero 3 follows the refund of unlock all.
+		Assert.Matches(@"Sprite 3: shown .* sprite enabled colour \(0, 0, 0, 1\)", refunds);
+		Assert.Matches(@"Sprite 4: shown .* sprite enabled colour \(0, 0, 0, 1\)", refunds);
+		Assert.Contains("SelectButton: hidden", refunds);
+		Assert.Contains("MoneyPurchaseButton: shown", refunds);
 		string saved = File.ReadAllText(allOwned);
 		Assert.Contains("AreAdsRemoved\t0", saved);
 		Assert.Contains("AllCharsUnlocked\t0", saved);
