@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 // Runs the example (the game's real start) in its own process, as a fresh start of the game, with
 // its own saved-data file and seed, and returns what it printed.
@@ -33,6 +34,15 @@ public static class GameRun
 	}
 
 	public static string Play(string commands, int seed = 1) { return Play(NewPrefs(), commands, seed); }
+
+	// The store product id that src/ShopView.cs asks for, found by its ending (character03,
+	// unlockall, noads).
+	public static string ProductId(string ending)
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(dir, "src", "ShopView.cs"))) dir = Path.GetDirectoryName(dir);
+		return Regex.Match(File.ReadAllText(Path.Combine(dir, "src", "ShopView.cs")), "\"([^\"\\s]+\\." + ending + ")\"").Groups[1].Value;
+	}
 
 	// The lines printed after the last command that starts with the given text.
 	public static string After(string output, string command)

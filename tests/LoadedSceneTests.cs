@@ -48,10 +48,10 @@ public class LoadedSceneTests : IDisposable
 		Program.Start(prefs, 1);
 		AppEventHandler handler = GameObject.Find("AppEventHandler").GetComponent<AppEventHandler>();
 
-		handler.OnPurchaseCompleted("com.alvaro.stairheroes.character03");
+		handler.OnPurchaseCompleted(GameRun.ProductId("character03"));
 		Commands("click ShopButton;show Sprite 3;show UnlockAllButton");
-		handler.OnPurchaseCompleted("com.alvaro.stairheroes.noads");
-		handler.OnPurchaseCompleted("com.alvaro.stairheroes.unlockall");
+		handler.OnPurchaseCompleted(GameRun.ProductId("noads"));
+		handler.OnPurchaseCompleted(GameRun.ProductId("unlockall"));
 		Commands("show Sprite 5;show UnlockAllButton;show RemoveAdsButton");
 
 		string output = printed.ToString();

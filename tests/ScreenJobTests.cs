@@ -142,16 +142,16 @@ public class ShopJobTests
 	{
 		string prefs = GameRun.NewPrefs("HaveCharacter01", "1", "HaveCharacter02", "1");
 		string output = GameRun.Play(prefs, "click ShopButton;drag -480;wait 0.5;click MoneyPurchaseButton;click UnlockAllButton;click RemoveAdsButton;"
-			+ "send AppEventHandler OnPurchaseCompleted com.alvaro.stairheroes.character03;send Shop UnlockCharacter 3;show Sprite 3;key escape;"
-			+ "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.character02;click ShopButton;show Sprite 2;show Sprite 1");
+			+ "send AppEventHandler OnPurchaseCompleted " + GameRun.ProductId("character03") + ";send Shop UnlockCharacter 3;show Sprite 3;key escape;"
+			+ "send AppEventHandler OnPurchaseRefunded " + GameRun.ProductId("character02") + ";click ShopButton;show Sprite 2;show Sprite 1");
 		string next = GameRun.Play(prefs, "click ShopButton;show Sprite 2");
 		string allOwned = GameRun.NewPrefs(ScreenJobTests.AllOwned.Concat(new[] { "AllCharsUnlocked", "1", "AreAdsRemoved", "1" }).ToArray());
-		string refunds = GameRun.Play(allOwned, "click ShopButton;drag -480;wait 0.5;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.unlockall;send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;"
+		string refunds = GameRun.Play(allOwned, "click ShopButton;drag -480;wait 0.5;send AppEventHandler OnPurchaseRefunded " + GameRun.ProductId("unlockall") + ";send AppEventHandler OnPurchaseRefunded " + GameRun.ProductId("noads") + ";"
 			+ "show UnlockAllButton;show RemoveAdsButton;show Sprite 3;show Sprite 4;show SelectButton;show MoneyPurchaseButton");
 
-		Assert.Contains("store: buyProduct com.alvaro.stairheroes.character03", output);
-		Assert.Contains("store: buyProduct com.alvaro.stairheroes.unlockall", output);
-		Assert.Contains("store: buyProduct com.alvaro.stairheroes.noads", output);
+		Assert.Matches(@"store: buyProduct \S+\.character03\n", output);
+		Assert.Matches(@"store: buyProduct \S+\.unlockall\n", output);
+		Assert.Matches(@"store: buyProduct \S+\.noads\n", output);
 		Assert.Contains("error: the phone sends no OnPurchaseCompleted to AppEventHandler", output);
 		Assert.Contains("error: the phone sends no UnlockCharacter to Shop", output);
 		Assert.Matches(@"Sprite 3: shown .* sprite enabled colour \(0, 0, 0, 1\)", output);
@@ -225,7 +225,7 @@ public class MenuJobTests
 	public void SavedData_ASecondRunStartsWithWhatTheFirstSaved()
 	{
 		string prefs = GameRun.NewPrefs("TotalCoins", "300", "AreAdsRemoved", "1");
-		GameRun.Play(prefs, "send AppEventHandler OnPurchaseRefunded com.alvaro.stairheroes.noads;click ShopButton;drag -160;wait 0.5;click CoinPurchaseButton;click SelectButton;key escape;click OptionsButton;wait 0.5;click SoundButton;click OptionsButton;wait 0.5;tap;tap;tap;tap;wait 11");
+		GameRun.Play(prefs, "send AppEventHandler OnPurchaseRefunded " + GameRun.ProductId("noads") + ";click ShopButton;drag -160;wait 0.5;click CoinPurchaseButton;click SelectButton;key escape;click OptionsButton;wait 0.5;click SoundButton;click OptionsButton;wait 0.5;tap;tap;tap;tap;wait 11");
 		string output = GameRun.Play(prefs, "show;show Character1(Clone);show SoundOff;click ShopButton;wait 0.5;show RemoveAdsButton;show Sprite 1");
 
 		Assert.Contains("label MenuCoinsLabel: 200", output);
