@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -100,8 +101,9 @@ public class LoadedSceneTests : IDisposable
 		Program.Start(GameRun.NewPrefs(), 1);
 		Program.Command("wait 0.1");
 		CognitiveFlow flow = GameObject.Find("Stairs").GetComponent<CognitiveFlow>();
-		StairStep bottom = flow.GetComponent<StairsController>().stairStepsList[20];
-		StairStep top = flow.GetComponent<StairsController>().stairStepsList[2];
+		List<StairStep> steps = flow.GetComponent<StairsController>().stairStepsList;
+		StairStep bottom = steps[20];
+		StairStep top = steps[2];
 
 		// The lane each recycled step blocks, in the order the flow fills them, easy to hard.
 		string lanes = "";
