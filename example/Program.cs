@@ -28,13 +28,15 @@ public static class Program
 		return 0;
 	}
 
-	public static void Start(string prefs, int seed)
+	// beforeLoad: a test's own change to the built scene, as another scene file would set it.
+	public static void Start(string prefs, int seed, Action beforeLoad = null)
 	{
 		Host.PrefsFile = prefs;
 		UnityEngine.Random.InitState(seed);
 		Host.SetScreen(720, 1280);
 		Host.FrameTime = 1f / 60f;
 		SceneBuilder.Build();
+		if (beforeLoad != null) beforeLoad();
 		Host.LoadScene();
 	}
 

@@ -74,9 +74,8 @@ public class AudioManager : MonoBehaviour
 		}
 		else
 		{
-			// The lifetime is the clip length at normal pitch; a pitch below 1 cuts the sound off
-			// early.
-			Destroy (go, clip.length);	
+			// The lifetime is the clip length at this pitch; a pitch below 1 plays it slower.
+			Destroy (go, clip.length / pitch);	
 		}
 		
 		source.Play ();
@@ -109,7 +108,7 @@ public class AudioManager : MonoBehaviour
 		}
 		else
 		{
-			Destroy(go, clip.length);	
+			Destroy(go, clip.length / pitch);	
 		}
 		
 		source.Play ();
@@ -191,6 +190,7 @@ public class AudioManager : MonoBehaviour
 			
 			if(instant == true)
 			{
+				sourceMusic.volume = sourceMusicVolume;
 				EnableAudioListener();
 				sourceMusic.Play();
 			}
@@ -207,6 +207,7 @@ public class AudioManager : MonoBehaviour
 			
 			if(instant == true)
 			{
+				sourceMusic.volume = sourceMusicVolume;
 				EnableAudioListener();
 				sourceMusic.Play();
 			}

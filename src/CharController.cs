@@ -168,6 +168,8 @@ public class CharController : PlaceableObject {
 
 	public void ResetPosition(){
 
+		// A move still running would carry the character on toward its old target.
+		StopAllCoroutines();
 
 		// The spawn step is the one five below the middle of the stair list, so the list needs at
 		// least 10 steps.

@@ -83,4 +83,10 @@ public class CharDeathAnim : MonoBehaviour {
 		isDead = false;
 	
 	}
+
+	void OnDestroy(){
+		NotificationCenter.defaultCenter.removeListener (OnPlayerDieCallBack,NotificationTypes.onplayerdie);
+		NotificationCenter.defaultCenter.removeListener (OnLoseLevelCallBack,NotificationTypes.onloselevel);
+		NotificationCenter.defaultCenter.removeListener (OnStartLevelCallBack,NotificationTypes.onstartlevel);
+	}
 }

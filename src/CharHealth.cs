@@ -61,5 +61,6 @@ public class CharHealth : MonoBehaviour {
 
 	void OnDestroy(){
 		NotificationCenter.defaultCenter.removeListener (OnStartLevelCallBack, NotificationTypes.onstartlevel);
+		NotificationCenter.defaultCenter.removeListener (OnPlayerDieCallBack, NotificationTypes.onplayerdie);
 	}
 }

@@ -97,6 +97,7 @@ public class DropDown : MonoBehaviour
     public void Reset()
     {
         StopAllCoroutines();
+        canClick = true;
 
         if (isActived == true)
         {

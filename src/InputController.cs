@@ -43,20 +43,19 @@ public class InputController : MonoBehaviour
         // ignored.
         if (!initPressPos.Equals(Vector2.zero) && Input.touchCount > 0)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Stationary)
+            if (Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(0).phase == TouchPhase.Ended)
             {
                 currentPressPos = Input.GetTouch(0).position;
             }    
         }
 
-        // Fires once the press is older than timeToReact or once the finger stopped moving; &&
-        // binds tighter than ||.
+        // Fires once the press is older than timeToReact or once the finger stopped moving or
+        // lifted; && binds tighter than ||.
         if (!initPressPos.Equals(Vector2.zero) && Time.timeSinceLevelLoad > timeWhenPress + timeToReact || !currentPressPos.Equals(Vector2.zero))
         {
             if (currentPressPos.Equals(Vector2.zero))
             {
-                // Reads touch 0 without checking touchCount, which throws if the finger was
-                // already lifted.
+                // A lifted finger was already read in its Ended frame above.
                 currentPressPos = Input.GetTouch(0).position;
             }
             

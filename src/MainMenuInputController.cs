@@ -13,7 +13,7 @@ public class MainMenuInputController : MonoBehaviour
 
             // A click that hits no collider within 10 units starts a game, so any collider in the
             // way blocks it.
-            if (Physics.Raycast(ray.origin, ray.direction * 10) == false)
+            if (Physics.Raycast(ray.origin, ray.direction, 10) == false)
             {
                 ButtonsController.SActiveView(ViewManager.ViewNames.gameplay);
             }

@@ -13,9 +13,8 @@ public class NGUIFreeStuffButtons : MonoBehaviour
 
 	void Start()
 	{
-		// The Android package check only runs when the iOS scheme field is filled in, yet it
-		// passes the Android scheme.
-		if(SchemeiOSToTest != string.Empty)
+		// The Android package check runs when the Android scheme field is filled in.
+		if(SchemeAndroidToTest != string.Empty)
 		{
 			CheckIsPackageInstalled(SchemeAndroidToTest);
 		}
@@ -30,11 +29,11 @@ public class NGUIFreeStuffButtons : MonoBehaviour
 			Debug.Log("isAppInstalled: " + isAppInstalled);
 			if(isAppInstalled == true)
 			{
-				Application.OpenURL(AndroidUriToOpen);
+				Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? IosUriToOpen : AndroidUriToOpen);
 			}
 			else
 			{
-				Application.OpenURL(AndroidWebToOpen);
+				Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? IosWebToOpen : AndroidWebToOpen);
 			}
 		}
 	}

@@ -12,7 +12,7 @@ public class ScoreInputController : MonoBehaviour
             ray = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y));
 
             // A click that hits no collider within 10 units starts another game.
-            if (Physics.Raycast(ray.origin, ray.direction * 10) == false)
+            if (Physics.Raycast(ray.origin, ray.direction, 10) == false)
             {
                 ButtonsController.SActiveView(ViewManager.ViewNames.gameplay);
             }

@@ -43,13 +43,8 @@ public class ShopCharacterMovement : MonoBehaviour
 		}
 		else
 		{
-			// Resets only when at or above the start height, so a character left below it stays
-			// there.
-			if(myTr.localPosition.y >= startYPos)
-			{
-				myTr.localPosition = new Vector3(myTr.localPosition.x, startYPos, myTr.localPosition.z);
-				myTr.localRotation = Quaternion.identity;
-			}
+			myTr.localPosition = new Vector3(myTr.localPosition.x, startYPos, myTr.localPosition.z);
+			myTr.localRotation = Quaternion.identity;
 		}
 	}
 

@@ -50,6 +50,7 @@ public class SurpriseBoxEvent : MonoBehaviour {
         // Stops and clears the snow particles so a replay does not show leftovers from the last
         // run.
         snowConfettiPSystem.Stop(true);
+        snowConfettiPSystem.Clear();
     }
 
     /*

@@ -122,7 +122,7 @@ public class SurpriseBoxView : View {
 		amountSelected = -1;
 		for (int i = 0; i < probFreeCoins.Length - 1; i++)
 		{
-			if (rand > probFreeCoins[i] && rand < probFreeCoins[i + 1])
+			if (rand >= probFreeCoins[i] && rand < probFreeCoins[i + 1])
 			{
 				amountSelected = i;
 				break;

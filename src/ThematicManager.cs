@@ -255,9 +255,7 @@ public class ThematicManager : MonoBehaviour
 
                 if (thematic.useNormalClouds)
                 {
-                    // Sized to cloudPoints rather than clouds, so any slots past clouds.Length
-                    // stay null.
-                    Array.Resize(ref normalClouds, cloudPoints.Length);
+                    Array.Resize(ref normalClouds, thematic.clouds.Length);
                     normalClouds[i] = clone.GetComponent<SpriteRenderer>();
                 }
             }

@@ -91,8 +91,11 @@ public class ViewManager : MonoBehaviour
 		//Si no se enceuntra se activa la vista actual en juego
 		if (!foundIt)
 		{
+			if (currentView == null)
+			{
+				return;
+			}
 			currentView.Active = true;
-			gameViews[onVeiIndex].Active = true;
 		}
 		//En caso contrario se cambia la vista actual
 		else
@@ -124,8 +127,11 @@ public class ViewManager : MonoBehaviour
 	public void ActivateLastView()
 	{
 		// This also passes through the fork check on the current view, so going back can be
-		// redirected.
-		ActivateView(lastView.viewName);
+		// redirected; with no view before, it stays.
+		if (lastView != null)
+		{
+			ActivateView(lastView.viewName);
+		}
 	}
 	//Para acceder estaticamente a la vista anterior
 	public static View LastView

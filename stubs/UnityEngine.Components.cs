@@ -156,7 +156,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		// The scene has no colliders, so a ray hits nothing.
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
 	}
 
 	public static class Shader

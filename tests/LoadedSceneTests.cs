@@ -42,6 +42,59 @@ public class LoadedSceneTests : IDisposable
 		foreach (string command in commands.Split(';')) Program.Command(command);
 	}
 
+	// The component T of the built scene's object of that name, before the scene loads.
+	static T Built<T>(string name) where T : Component
+	{
+		foreach (GameObject go in Host.SceneObjects)
+		{
+			if (go.name == name) return go.GetComponent<T>();
+		}
+		return null;
+	}
+
+	[Fact]
+	public void Start_ASceneWhoseCloudThemeHasFewerCloudsThanCloudPointsShowsIt()
+	{
+		Program.Start(GameRun.NewPrefs(), 1, () =>
+		{
+			Thematic sky = Built<ThematicManager>("Theme").thematics[0];
+			sky.clouds = new[] { sky.clouds[0], sky.clouds[1] };
+		});
+		Program.Command("show SkyCloud1(Clone)");
+
+		string output = printed.ToString();
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("audio: wind (loop)", output);
+		Assert.Contains("SkyCloud1(Clone): shown", output);
+	}
+
+	[Fact]
+	public void ShareAndCrossPromotion_OnlyTheAndroidSchemeSetStillChecksThePackage()
+	{
+		Program.Start(GameRun.NewPrefs(), 1, () => Built<NGUIFreeStuffButtons>("CrossPromoButton").SchemeiOSToTest = "");
+
+		Assert.Contains("android: CheckIsPackageInstalled com.example.othergame -> not installed", printed.ToString());
+	}
+
+	[Fact]
+	public void Move_AQuickSwipeThatLiftsBeforeTimeToReactChangesLane()
+	{
+		Program.Start(GameRun.NewPrefs(), 1);
+		Program.Command("tap");
+		TouchPhase[] flick = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
+		for (int i = 0; i < flick.Length; i++)
+		{
+			Host.SetTouch(flick[i], new Vector2(Screen.width / 2f + 60 * i, Screen.height / 2f));
+			Host.Step();
+			Host.ClearInput();
+		}
+		Commands("wait 0.3;show Character0(Clone)");
+
+		string output = printed.ToString();
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("Character0(Clone): shown position (0.75,", output);
+	}
+
 	[Fact]
 	public void Store_APurchaseCompletedUnlocksTheCharacterAllCharactersAndRemovesAds()
 	{
@@ -131,11 +184,17 @@ public class LoadedSceneTests : IDisposable
 		Commands("wait 0.25;show Audio;wait 0.5;show Audio");
 		audio.PlayMusic(false);
 		Commands("wait 1.5;show Audio");
+		// Music paused with a fade, then played at once, comes back at its volume.
+		audio.PauseMusic(false);
+		Commands("wait 0.6");
+		audio.PlayMusic(true);
+		Commands("show Audio");
 
 		string output = printed.ToString();
 		Assert.Contains("audio music playing volume 0.5 listener 1", output.Split("> wait 0.5")[0]);
 		Assert.Contains("audio music stopped volume 0 listener 0", GameRun.After(output, "wait 0.5"));
 		Assert.Contains("audio: music (loop)", GameRun.After(output, "wait 0.5"));
 		Assert.Contains("audio music playing volume 0.5 listener 1", GameRun.After(output, "wait 1.5"));
+		Assert.Contains("audio music playing volume 1 listener 1", GameRun.After(output, "show Audio"));
 	}
 }

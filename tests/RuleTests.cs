@@ -331,7 +331,7 @@ public class RuleTests
 			Call(box, "CalculateAmountOfFreeCoins");
 			amounts[roll] = box.amountOfCoinsLabel.text;
 		}
-		Assert.Equal(new[] { "100", "25", "25", "100", "50", "50", "100", "100", "100" }, new List<string>(amounts.Values).ToArray());
+		Assert.Equal(new[] { "25", "25", "25", "50", "50", "50", "100", "100", "100" }, new List<string>(amounts.Values).ToArray());
 
 		UnityEngine.Random.InitState(SeedRolling(70));
 		Call(box, "CalculateAmountOfFreeCoins");

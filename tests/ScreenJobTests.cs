@@ -83,7 +83,7 @@ public class ShopJobTests
 	public void Shop_TheCarouselFocusesACharacterAndTheButtonsFollow()
 	{
 		string output = GameRun.Play(GameRun.NewPrefs("TotalCoins", "120"),
-			"click ShopButton;wait 0.5;show;show SelectedMark;show Sprite 0;drag -160;wait 0.5;show;show Character 1;show Character 0;show Sprite 1;show CoinPurchaseButton;drag -160;wait 0.5;show CoinPurchaseButton;show CoinPriceLabel");
+			"click ShopButton;wait 0.3;show;show SelectedMark;show Sprite 0;drag -160;wait 0.5;show;show Character 1;show Character 0;show Sprite 0;show Sprite 1;show CoinPurchaseButton;drag -160;wait 0.5;show CoinPurchaseButton;show CoinPriceLabel");
 
 		Assert.Contains("views: shop", output);
 		Assert.Contains("label CharacterName: Hero 0", output);
@@ -94,6 +94,8 @@ public class ShopJobTests
 		Assert.Contains("label MoneyPriceLabel: 0.99", output.Split("> drag -160")[1]);
 		Assert.Contains("Character 1: shown position (0, 0, 0) scale (1.5, 1.5, 1.5)", output);
 		Assert.Contains("Character 0: shown position (-2, 0, 0) scale (1, 1, 1)", output);
+		// Hero 0, left while below its rest height, is back at rest.
+		Assert.Contains("Sprite 0: shown position (-2, 0, 0)", output);
 		Assert.Matches(@"Sprite 1: shown .* rotation \(0, 0, [1-9][\d.]+\) sprite enabled colour \(0, 0, 0, 1\)", output);
 		Assert.Contains("CoinPurchaseButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button enabled", output);
 		Assert.Contains("CoinPurchaseButton: shown position (0, 0, 0) scale (1, 1, 1) rotation (0, 0, 0) button disabled", output);
@@ -190,7 +192,7 @@ public class MenuJobTests
 		string prefs = GameRun.NewPrefs();
 		string output = GameRun.Play(prefs, "show SoundButton;click OptionsButton;wait 0.5;show SoundButton;click SoundButton;show Audio;show SoundOff;click RestoreButton;click RateButton;"
 			+ "click LeaderboardButton;dialog no;click LeaderboardButton;dialog yes;send AppEventHandler OnSignedIn;click LeaderboardButton;click OptionsButton;wait 0.5;show SoundButton");
-		string next = GameRun.Play(prefs, "show Audio;show SoundOn;click OptionsButton;wait 0.5;click SoundButton;show Audio;show SoundOn");
+		string next = GameRun.Play(prefs, "show Audio;show SoundOn;click OptionsButton;click ShopButton;key escape;click OptionsButton;wait 0.5;show SoundButton;click SoundButton;show Audio;show SoundOn");
 
 		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (0, 0, 0)", output);
 		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (1, 1, 1)", output);
@@ -207,6 +209,8 @@ public class MenuJobTests
 		Assert.Contains("audio: music (loop) (muted)", next);
 		Assert.Contains("listener 0", next.Split("> click")[0]);
 		Assert.Contains("SoundOn: hidden", next);
+		// The menu left while it opened opens again.
+		Assert.Contains("SoundButton: shown position (0, 0, 0) scale (1, 1, 1)", next);
 		Assert.Contains("audio music playing volume 1 listener 1", next);
 		Assert.Contains("SoundOn: shown", next);
 	}
