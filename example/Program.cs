@@ -134,7 +134,7 @@ public static class Program
 	}
 
 	// A shown object of that name first; with shownOnly false, any scene object of that name.
-	static GameObject Find(string name, bool shownOnly)
+	public static GameObject Find(string name, bool shownOnly)
 	{
 		GameObject any = null;
 		foreach (GameObject go in Host.SceneObjects)

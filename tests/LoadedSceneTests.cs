@@ -42,22 +42,12 @@ public class LoadedSceneTests : IDisposable
 		foreach (string command in commands.Split(';')) Program.Command(command);
 	}
 
-	// The component T of the built scene's object of that name, before the scene loads.
-	static T Built<T>(string name) where T : Component
-	{
-		foreach (GameObject go in Host.SceneObjects)
-		{
-			if (go.name == name) return go.GetComponent<T>();
-		}
-		return null;
-	}
-
 	[Fact]
 	public void Start_ASceneWhoseCloudThemeHasFewerCloudsThanCloudPointsShowsIt()
 	{
 		Program.Start(GameRun.NewPrefs(), 1, () =>
 		{
-			Thematic sky = Built<ThematicManager>("Theme").thematics[0];
+			Thematic sky = Program.Find("Theme", false).GetComponent<ThematicManager>().thematics[0];
 			sky.clouds = new[] { sky.clouds[0], sky.clouds[1] };
 		});
 		Program.Command("show SkyCloud1(Clone)");
@@ -71,7 +61,7 @@ public class LoadedSceneTests : IDisposable
 	[Fact]
 	public void ShareAndCrossPromotion_OnlyTheAndroidSchemeSetStillChecksThePackage()
 	{
-		Program.Start(GameRun.NewPrefs(), 1, () => Built<NGUIFreeStuffButtons>("CrossPromoButton").SchemeiOSToTest = "");
+		Program.Start(GameRun.NewPrefs(), 1, () => Program.Find("CrossPromoButton", false).GetComponent<NGUIFreeStuffButtons>().SchemeiOSToTest = "");
 
 		Assert.Contains("android: CheckIsPackageInstalled com.example.othergame -> not installed", printed.ToString());
 	}
