@@ -30,7 +30,7 @@ public class AudioManager : MonoBehaviour
 		
 		sourceMusic.volume = sourceMusicVolume;
 
-		(GameDataSingleton.GetInstance as GameDataSingleton).audioManager = this;
+		GameDataSingleton.GetInstance.audioManager = this;
 
 		// A sound switched off in an earlier run stays off.
 		if(GameDataSingleton.GetInstance.IsAudioEnabled == 0)

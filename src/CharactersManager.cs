@@ -58,7 +58,7 @@ public class CharactersManager : MonoBehaviour
 
         characters[index].GetComponent<CharController>().ResetPosition();
 
-        (GameDataSingleton.GetInstance as GameDataSingleton).Character = characters[index];
+        GameDataSingleton.GetInstance.Character = characters[index];
 
         NotificationCenter.defaultCenter.postNotification(OnCharacterSetted);
 

@@ -10,7 +10,7 @@ public class FreeGiftManager : MonoBehaviour
 
 	void Awake()
     {
-        (GameDataSingleton.GetInstance as GameDataSingleton).freeGiftManager = this;
+        GameDataSingleton.GetInstance.freeGiftManager = this;
     }
 
     public bool CanGiveAFreeGift()

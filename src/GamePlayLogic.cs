@@ -47,7 +47,7 @@ public abstract class GamePlayLogic : MonoBehaviour
     
 	protected virtual void Awake()
 	{
-		(GameDataSingleton.GetInstance as GameDataSingleton).gameplayLogic = this;
+		GameDataSingleton.GetInstance.gameplayLogic = this;
 
         OnCountDownStarted = new Notification(NotificationTypes.oncountdownstarted);
         OnStartLevel = new Notification(NotificationTypes.onstartlevel);
@@ -60,8 +60,8 @@ public abstract class GamePlayLogic : MonoBehaviour
 
         NotificationCenter.defaultCenter.addListener(OnIncreaseScore, NotificationTypes.onincreasescore);
 
-        gamePlayView = GameObject.FindObjectOfType<GamePlayView>() as GamePlayView;
-        inputController = this.GetComponent<InputController>() as InputController;
+        gamePlayView = GameObject.FindObjectOfType<GamePlayView>();
+        inputController = this.GetComponent<InputController>();
         // Input is off until a subclass turns it on, and an InputController must be on the same
         // object.
         inputController.enabled = false;

@@ -45,7 +45,7 @@ public class GamePlayScreen : MonoBehaviour {
 
 			// The rect is normalized, so a 100 px strip on a 1000 px screen gives a y offset of
 			// 0.1.
-			float _yPos = newCameraRect.height/(float)Screen.height;
+			float _yPos = newCameraRect.height/Screen.height;
 			GetGameplayCamera().rect = new Rect(0,_yPos,1,1);
 			Camera.main.rect = new Rect(0,_yPos,1,1);
 

@@ -41,7 +41,7 @@ public class PlaceableObjectPools : MonoBehaviour
         Vector3 initVector = new Vector3(1000f , 1000f, 1000f);
         for (int i = 0; i < totalObjects; i++)
         {
-            TIn enemyCopy = Instantiate(prefab, initVector, prefab.transform.rotation) as TIn;
+            TIn enemyCopy = Instantiate(prefab, initVector, prefab.transform.rotation);
 
             destinyList.Add(enemyCopy);
             // Deactivated after Instantiate, so the copy's Awake runs once here and OnEnable runs

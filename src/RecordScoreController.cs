@@ -25,7 +25,7 @@ public class RecordScoreController : MonoBehaviour
                 recordScorePSystem[i].gameObject.SetActive(true);
                 recordScorePSystem[i].Play();
             }
-            (GameDataSingleton.GetInstance as GameDataSingleton).audioManager.Play(recordScoreSound, Vector3.zero);
+            GameDataSingleton.GetInstance.audioManager.Play(recordScoreSound, Vector3.zero);
         }
     }
 }

@@ -88,7 +88,7 @@ public class ShopCharacter : MonoBehaviour
                 characters[i].localScale = Vector3.Lerp(characters[i].localScale, 
                     new Vector3(maxScale, maxScale, maxScale), Time.deltaTime * speedScale);
 
-                (GameDataSingleton.GetInstance as GameDataSingleton).FocusedCharacter = i;
+                GameDataSingleton.GetInstance.FocusedCharacter = i;
 
                 charNames[i].gameObject.SetActive(true);
             }
@@ -113,8 +113,8 @@ public class ShopCharacter : MonoBehaviour
                 && characterMovingSound == null && i != lastFocusedChar)
             {
                 lastFocusedChar = i;
-                characterMovingSound = ((GameDataSingleton.GetInstance as GameDataSingleton).audioManager.Play(
-                    centerCharAudio, Vector3.zero, centerCharAudioVolume )) as AudioSource;
+                characterMovingSound = GameDataSingleton.GetInstance.audioManager.Play(
+                    centerCharAudio, Vector3.zero, centerCharAudioVolume );
             }
         }
     }

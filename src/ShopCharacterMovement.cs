@@ -30,7 +30,7 @@ public class ShopCharacterMovement : MonoBehaviour
 
 	void Update()
 	{
-		if((GameDataSingleton.GetInstance as GameDataSingleton).FocusedCharacter == characterIndex)
+		if(GameDataSingleton.GetInstance.FocusedCharacter == characterIndex)
 		{
 			if(rotate == false)
 			{

@@ -77,7 +77,7 @@ public class StairsController : MonoBehaviour
         NotificationCenter.defaultCenter.addListener(OnPlayerDieCallBack, NotificationTypes.onplayerdie);
         
 
-        scoreStepStair = Instantiate(scoreStepStair, Vector3.zero, scoreStepStair.transform.rotation) as StairStepHighScore;
+        scoreStepStair = Instantiate(scoreStepStair, Vector3.zero, scoreStepStair.transform.rotation);
     }
 
     // Update is called once per frame
@@ -94,7 +94,7 @@ public class StairsController : MonoBehaviour
 
         // The first step is placed 20 units along stepDirection from the controller;
         // ResetStairStepPosition uses the same offset.
-        StairStep auxStep = Instantiate(stairStepPrefab, myTr.position + stepDirection * 20, stairStepPrefab.transform.rotation) as StairStep;
+        StairStep auxStep = Instantiate(stairStepPrefab, myTr.position + stepDirection * 20, stairStepPrefab.transform.rotation);
 
         newPos = auxStep.endPoint.position;
 
@@ -103,7 +103,7 @@ public class StairsController : MonoBehaviour
 
         for (int i = 0; i < stairStepsCount; i++)
         {
-            auxStep = Instantiate(stairStepPrefab, newPos, stairStepPrefab.transform.rotation) as StairStep;
+            auxStep = Instantiate(stairStepPrefab, newPos, stairStepPrefab.transform.rotation);
 
             //Make the forward pp connect        
             stairStepsList[stairStepsList.Count - 1].leftPP.forwardPoint = auxStep.leftPP;

@@ -247,7 +247,7 @@ public class ThematicManager : MonoBehaviour
             Array.Resize(ref thematic.instClouds, thematic.clouds.Length);
             for (int i = 0; i < thematic.clouds.Length; i++)
             {
-                Transform clone = Instantiate(thematic.clouds[i], cloudPoints[i].transform.position, thematic.clouds[i].rotation) as Transform;
+                Transform clone = Instantiate(thematic.clouds[i], cloudPoints[i].transform.position, thematic.clouds[i].rotation);
 
                 thematic.instClouds[i] = clone;
                 clone.SetParent(cloudPoints[i]);
@@ -269,7 +269,7 @@ public class ThematicManager : MonoBehaviour
         Array.Resize(ref thematic.instIslands, thematic.islands.Length);
         for (int i = 0; i < thematic.islands.Length; i++)
         {
-            Transform clone = Instantiate(thematic.islands[i], thematic.islands[i].transform.position, thematic.islands[i].rotation) as Transform;
+            Transform clone = Instantiate(thematic.islands[i], thematic.islands[i].transform.position, thematic.islands[i].rotation);
             thematic.instIslands[i] = clone;
             clone.gameObject.SetActive(false);
         }
