@@ -109,9 +109,7 @@ public class GamePlayView : View
     /// </summary>
     private void DisablePressToPlayLabel(Notification note)
     {
-        Vector3 side;
-
-        side = ((Vector3Notification)note).varVector3;
+        Vector3 side = ((Vector3Notification)note).varVector3;
 
         switch (tutorialState)
         {

@@ -56,7 +56,7 @@ public class IncentVideo_Banner : Banner
             }
             else
             {
-                AlleTro.Message msg = AlleTro.Message.Create("No videos available", "We are currently out of videos to show you. Please try again later");
+                AlleTro.Message.Create("No videos available", "We are currently out of videos to show you. Please try again later");
             }
         }
         else

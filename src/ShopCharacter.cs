@@ -61,7 +61,6 @@ public class ShopCharacter : MonoBehaviour
 
         for (int i = 0; i < charNames.Length; i++)
         {
-            int j = 0;
             foreach (Transform child in characters[i])
             {
                 // Each character needs a child named exactly "CharacterName" with a UILabel, or
@@ -70,7 +69,6 @@ public class ShopCharacter : MonoBehaviour
                 {
                     charNames[i] = child.GetComponent<UILabel>();
                 }
-                j++;
             }
         }
     }

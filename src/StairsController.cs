@@ -90,13 +90,11 @@ public class StairsController : MonoBehaviour
 
     private void GenerateStairs()
     {        
-        Vector3 newPos = Vector3.zero;
-
         // The first step is placed 20 units along stepDirection from the controller;
         // ResetStairStepPosition uses the same offset.
         StairStep auxStep = Instantiate(stairStepPrefab, myTr.position + stepDirection * 20, stairStepPrefab.transform.rotation);
 
-        newPos = auxStep.endPoint.position;
+        Vector3 newPos = auxStep.endPoint.position;
 
         auxStep.transform.SetParent(transform);
         stairStepsList.Add(auxStep);
@@ -137,8 +135,7 @@ public class StairsController : MonoBehaviour
 
     private void Reorder()
     {
-        StairStep auxStep;
-        auxStep = stairStepsList[0];
+        StairStep auxStep = stairStepsList[0];
         auxStep.RemoveObjectsReference();
 
         // The step leaving at the top is moved to the end of the chain and linked after the

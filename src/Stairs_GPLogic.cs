@@ -33,11 +33,8 @@ public class Stairs_GPLogic : GamePlayLogic
 
     protected override void Update()
     {
-        // Read once into a local so the switch uses a single state for the whole frame.
-        LevelState tempState = currentLevelState;
-
         //main process
-        switch (tempState)
+        switch (currentLevelState)
         {
             case LevelState.playing:
                 playingTime = (UnityEngine.Time.timeSinceLevelLoad - startingTime);
