@@ -22,7 +22,7 @@ public class CognitiveFlow : MonoBehaviour {
 
 
 	private CogPatternFolder.PatternDifficulty currentFolderType;
-	private int numPattern;
+	private int patternIndex;
 	private int folderIterator;
 	private int stairIterator;
 	public int numPatterns;
@@ -73,9 +73,9 @@ public class CognitiveFlow : MonoBehaviour {
 
 			// numPatterns is below Count here, so the modulo leaves it unchanged; for example 2 %
 			// 3 gives 2.
-			numPattern = numPatterns % currentPatternFolder.patterns.Count;	
+			patternIndex = numPatterns % currentPatternFolder.patterns.Count;	
 
-			currentPattern = currentPatternFolder.patterns [numPattern];
+			currentPattern = currentPatternFolder.patterns [patternIndex];
 			// Each pattern sets its own stair speed, so difficulty also affects pace.
 			stairsController.stairSpeed = currentPattern.stairSpeed;
 		
@@ -129,21 +129,21 @@ public class CognitiveFlow : MonoBehaviour {
 				}
 				break;
 			case CognitiveStepStair.objectType.dynamicEnemy:
-				PlaceableObject _enemy = objectsPool.GetDynamicEnemy ();
-				if (_enemy != null) {
-					PlaceEnemy (_enemy, pp);
+				PlaceableObject dynamicEnemy = objectsPool.GetDynamicEnemy ();
+				if (dynamicEnemy != null) {
+					PlaceEnemy (dynamicEnemy, pp);
 				}
 				break;
 			case CognitiveStepStair.objectType.staticEnemy:
-				PlaceableObject _enemy1 = objectsPool.GetStaticEnemy ();
-				if (_enemy1 != null) {
-					PlaceEnemy (_enemy1, pp);
+				PlaceableObject staticEnemy = objectsPool.GetStaticEnemy ();
+				if (staticEnemy != null) {
+					PlaceEnemy (staticEnemy, pp);
 				}
 				break;
 			case CognitiveStepStair.objectType.cone:
-				PlaceableObject _enemy2 = objectsPool.GetConeStaticEnemy ();
-				if (_enemy2 != null) {
-					PlaceEnemy (_enemy2, pp);
+				PlaceableObject cone = objectsPool.GetConeStaticEnemy ();
+				if (cone != null) {
+					PlaceEnemy (cone, pp);
 				}
 				break;
 			case CognitiveStepStair.objectType.none:
@@ -226,11 +226,11 @@ public class CognitiveFlow : MonoBehaviour {
 	
 		totalFolderUsed = 0;
 		stairIterator = 0;
-		numPattern = 0;
+		patternIndex = 0;
 		numPatterns = 0;
 		folderIterator = UnityEngine.Random.Range (0, currentPatternList.Count);
 		currentPatternFolder = currentPatternList [folderIterator];
-		currentPattern = currentPatternFolder.patterns [numPattern];
+		currentPattern = currentPatternFolder.patterns [patternIndex];
 
 	}
 

@@ -26,7 +26,7 @@ public class FreeGiftManager : MonoBehaviour
         TimeSpan lastFreeSpan = new TimeSpan(lastFreeGiftTime);
         
         // Local clock time is used, so changing the device clock moves the elapsed time.
-        float result = (int)nowSpan.Subtract(lastFreeSpan).TotalSeconds;
+        float secondsSinceLastGift = (int)nowSpan.Subtract(lastFreeSpan).TotalSeconds;
 
         // Keeps the saved index within the table; an empty table makes the index -1 and the lookup
         // throws.
@@ -34,7 +34,7 @@ public class FreeGiftManager : MonoBehaviour
 
         // Index 0 always allows a gift; on success the new time is only stored, and saving is left
         // to the caller.
-        if (result > timeBetweenNextGift[GameDataSingleton.GetInstance.FreeGiftIndex] || GameDataSingleton.GetInstance.FreeGiftIndex == 0)
+        if (secondsSinceLastGift > timeBetweenNextGift[GameDataSingleton.GetInstance.FreeGiftIndex] || GameDataSingleton.GetInstance.FreeGiftIndex == 0)
         {
             GameDataSingleton.GetInstance.LastFreeGiftTime = timeNow.ToString();
 

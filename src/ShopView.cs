@@ -645,7 +645,7 @@ public class ShopView : View
     }
 
     /// <summary>
-    /// Revokes ownership after a store refund. The ChadNNInGamePurchased flag and SelectedCharacter
+    /// Revokes ownership after a store refund. The CharNNInGamePurchased flag and SelectedCharacter
     /// are not changed, so a refunded character can stay selected.
     /// </summary>
     public void RefundCharacter(int characterNumber)

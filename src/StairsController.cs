@@ -40,8 +40,8 @@ public class StairsController : MonoBehaviour
 
     public StairStepHighScore scoreStepStair;
 
-    //Jerarquy number
-    private int stairStepJerarquyNumber;
+    //Number given to the next recycled step
+    private int nextStepNumber;
     private RecordScoreController recordScoreContrll;
     private bool isGameplay;
 
@@ -51,7 +51,7 @@ public class StairsController : MonoBehaviour
     //Initial
     private Vector3 initPosition;
 
-    private Vector3 testDirMove;
+    private Vector3 moveDirection;
 
     void Awake()
     {
@@ -85,7 +85,7 @@ public class StairsController : MonoBehaviour
     {
         CheckIfReorder();
 
-        myTr.Translate(testDirMove * stairSpeed * Time.deltaTime);
+        myTr.Translate(moveDirection * stairSpeed * Time.deltaTime);
     }
 
     private void GenerateStairs()
@@ -118,7 +118,7 @@ public class StairsController : MonoBehaviour
 
         // The movement direction runs from the last step toward the first, so the whole chain
         // slides back along its slope and upward.
-        testDirMove = (stairStepsList[0].transform.position - stairStepsList[stairStepsList.Count - 1].transform.position).normalized;
+        moveDirection = (stairStepsList[0].transform.position - stairStepsList[stairStepsList.Count - 1].transform.position).normalized;
     }
 
     private void CheckIfReorder()
@@ -157,8 +157,8 @@ public class StairsController : MonoBehaviour
         }
         
         // Counts steps from the player's starting step, so numberPosition matches a score value.
-        auxStep.numberPosition = stairStepJerarquyNumber;
-        stairStepJerarquyNumber++;
+        auxStep.numberPosition = nextStepNumber;
+        nextStepNumber++;
 
         // Moved from the front to the back so index 0 is still the step highest on screen.
         stairStepsList.RemoveAt(0);
@@ -167,7 +167,7 @@ public class StairsController : MonoBehaviour
 
     private bool SetRecordArea(ref StairStep currentStair)
     {
-        int auxInt = 2;
+        int emptyStepsAroundRecord = 2;
         // No marker area while best score + 1 is under minScoreToRecord.
         if(GameDataSingleton.GetInstance.BestScore + 1 < recordScoreContrll.minScoreToRecord)
         {
@@ -175,13 +175,13 @@ public class StairsController : MonoBehaviour
         }
 
         // The step numbered best score + 1 carries the marker.
-        if(stairStepJerarquyNumber == (GameDataSingleton.GetInstance.BestScore + 1) )
+        if(nextStepNumber == (GameDataSingleton.GetInstance.BestScore + 1) )
         {
             scoreStepStair.PlaceOnStairStep(currentStair.transform);
             return true;
         }
-        else if (stairStepJerarquyNumber >= (GameDataSingleton.GetInstance.BestScore + 1 - auxInt)
-            && stairStepJerarquyNumber <= (GameDataSingleton.GetInstance.BestScore + 1 + auxInt))
+        else if (nextStepNumber >= (GameDataSingleton.GetInstance.BestScore + 1 - emptyStepsAroundRecord)
+            && nextStepNumber <= (GameDataSingleton.GetInstance.BestScore + 1 + emptyStepsAroundRecord))
         {
             return true;
         }
@@ -197,23 +197,23 @@ public class StairsController : MonoBehaviour
     private void SetStairStepPositions()
     {
         StairStep charStep = GameDataSingleton.GetInstance.Character.GetComponent<CharController>().currentPP.StepOwner;
-        int posX = 0;
+        int charStepIndex = 0;
 
         for (int i = 0; i < stairStepsList.Count; i++)
         {
             if (stairStepsList[i] == charStep)
             {
-                posX = i;
+                charStepIndex = i;
                 break;
             }
         }
 
-        stairStepJerarquyNumber = 0;
+        nextStepNumber = 0;
 
-        for (int j = posX; j < stairStepsList.Count; j++)
+        for (int j = charStepIndex; j < stairStepsList.Count; j++)
         {
-            stairStepsList[j].numberPosition = stairStepJerarquyNumber;
-            stairStepJerarquyNumber++;
+            stairStepsList[j].numberPosition = nextStepNumber;
+            nextStepNumber++;
         }
     }
 

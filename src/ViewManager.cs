@@ -69,7 +69,7 @@ public class ViewManager : MonoBehaviour
 	public void ActivateView(ViewNames name)
 	{
 		bool foundIt = false;
-		int onVeiIndex = 0;
+		int viewIndex = 0;
 
 		// Forks are skipped on the very first activation, when there is no current view yet.
 		if(currentView != null)
@@ -84,7 +84,7 @@ public class ViewManager : MonoBehaviour
 			if (gameViews[i].viewName == name)
 			{
 				foundIt = true;
-				onVeiIndex = i;
+				viewIndex = i;
 			}
 		}
 
@@ -102,10 +102,10 @@ public class ViewManager : MonoBehaviour
 		{
 			//Se reasigna la ultima vista como la actual
 			lastView = currentView;
-			currentView = gameViews[onVeiIndex];
+			currentView = gameViews[viewIndex];
 
 			//Se activa la nueva vista
-			gameViews[onVeiIndex].Active = true;
+			gameViews[viewIndex].Active = true;
 		}
 		// Posting is what hides the other views. Each View compares this value with its own name
 		// and its compatible list.
